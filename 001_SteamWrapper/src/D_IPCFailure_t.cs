@@ -1,0 +1,6 @@
+namespace SteamWrapper {
+    /// <summary>
+    /// Native callback signature; the pointer refers to native memory.
+    /// </summary>
+    internal unsafe delegate void D_IPCFailure_t(IPCFailure_t* iValue);
+}

@@ -1,0 +1,913 @@
+using System;
+
+namespace SteamWrapper
+{
+    /// <summary>
+    /// Static bridge between the native client library and managed code. Native callback objects
+    /// report into the private On* methods, which wrap the raw struct in a managed object and raise
+    /// the matching public event. Events fire only while RunCallbacks is running, and on the thread
+    /// that calls it, so handlers must not assume any other thread.
+    /// </summary>
+    public static class SteamAPI
+    {
+        #region Events
+
+        /// <summary>
+        /// fired when some user tries to connect to us, client can choose whether or not he wants to talk to this user at that point
+        /// </summary>
+        public static event Action<P2PSessionRequest> P2PSessionRequest;
+
+        /// <summary>
+        /// fired when we've decided to give up on trying to send this user data, typically this means we could't traverse a NAT
+        /// </summary>
+        public static event Action<P2PSessionConnectFail> P2PSessionConnectFail;
+
+        /// <summary>
+        /// Raised from RunCallbacks whenever the native library reports a socket status change.
+        /// </summary>
+        public static event Action<SocketStatusCallback> SocketStatusCallback;
+
+        /// <summary>
+        /// Raised from RunCallbacks once the connection to the platform servers is established.
+        /// </summary>
+        public static event Action<SteamServersConnected> SteamServersConnected;
+
+        /// <summary>
+        /// Raised from RunCallbacks when an attempt to reach the platform servers fails.
+        /// </summary>
+        public static event Action<SteamServerConnectFailure> SteamServerConnectFailure;
+
+        /// <summary>
+        /// Raised from RunCallbacks when the connection to the platform servers is lost.
+        /// </summary>
+        public static event Action<SteamServersDisconnected> SteamServersDisconnected;
+
+        /// <summary>
+        /// fired when something occurs that means the Steam client can no longer send data to the game server
+        /// </summary>
+        public static event Action<ClientGameServerDeny> ClientGameServerDeny;
+
+        /// <summary>
+        /// Raised from RunCallbacks when communication with the local platform client fails.
+        /// </summary>
+        public static event Action<IPCFailure> IPCFailure;
+
+        /// <summary>
+        /// fired when a user is authenticated with Steam
+        /// </summary>
+        public static event Action<ValidateAuthTicketResponse> ValidateAuthTicketResponse;
+
+        /// <summary>
+        /// Game-server notifications start here. Each one is raised from RunCallbacks only if the
+        /// matching native callback object was created.
+        /// </summary>
+        public static event Action<GSClientApprove> GSClientApprove;
+
+        public static event Action<GSClientDeny> GSClientDeny;
+
+        public static event Action<GSClientKick> GSClientKick;
+
+        public static event Action<GSClientAchievementStatus> GSClientAchievementStatus;
+
+        public static event Action<GSPolicyResponse> GSPolicyResponse;
+
+        public static event Action<GSGameplayStats> GSGameplayStats;
+
+        public static event Action<GSClientGroupStatus> GSClientGroupStatus;
+
+        public static event Action<GSReputation> GSReputation;
+
+        /// <summary>
+        /// Raised from RunCallbacks when the overlay is shown or hidden.
+        /// </summary>
+        public static event Action<GameOverlayActivated> GameOverlayActivated;
+
+        /// <summary>
+        /// Raised from RunCallbacks when the platform client asks the game to change servers.
+        /// </summary>
+        public static event Action<GameServerChangeRequested> GameServerChangeRequested;
+
+        /// <summary>
+        /// Raised from RunCallbacks when the user asks, through the client, to join a lobby.
+        /// </summary>
+        public static event Action<GameLobbyJoinRequested> GameLobbyJoinRequested;
+
+        /// <summary>
+        /// Lobby notifications are all raised from RunCallbacks, in the order the native library
+        /// delivers them.
+        /// </summary>
+        public static event Action<LobbyDataUpdate> LobbyDataUpdate;
+
+        public static event Action<LobbyChatUpdate> LobbyChatUpdate;
+
+        public static event Action<LobbyChatMsg> LobbyChatMsg;
+
+        /// <summary>
+        /// called when a new dlc was successfully installed
+        /// </summary>
+        public static event Action<DlcInstalled> DlcInstalled;
+
+        /// <summary>
+        /// Raised from RunCallbacks when gamepad text input is closed. Shutdown does not delete a
+        /// native object for this notification.
+        /// </summary>
+        public static event Action<GamepadTextInputDismissed> GamepadTextInputDismissed;
+
+
+        #endregion Events
+
+        #region Callbacks
+
+        #region Members
+
+        /// <summary>
+        /// Native callback objects, one per notification type. Each stays null until created, and
+        /// Shutdown frees every non-null one. When adding a notification type, give it a field
+        /// here, a delegate field, an On* method and a Delete call in Shutdown.
+        /// </summary>
+        private static unsafe P2PSessionRequestCallback* mP2PSessionRequest;
+        private static unsafe P2PSessionConnectFailCallback* mP2PSessionConnectFail;
+        private static unsafe SocketStatusCallbackCallback* mSocketStatusCallback;
+        private static unsafe SteamServersConnectedCallback* mSteamServersConnected;
+        private static unsafe SteamServerConnectFailureCallback* mSteamServerConnectFailure;
+        private static unsafe SteamServersDisconnectedCallback* mSteamServersDisconnected;
+        private static unsafe ClientGameServerDenyCallback* mClientGameServerDeny;
+        private static unsafe IPCFailureCallback* mIPCFailure;
+        private static unsafe ValidateAuthTicketResponseCallback* mValidateAuthTicketResponse;
+        private static unsafe GSClientApproveCallback* mGSClientApprove;
+        private static unsafe GSClientDenyCallback* mGSClientDeny;
+        private static unsafe GSClientKickCallback* mGSClientKick;
+        private static unsafe GSClientAchievementStatusCallback* mGSClientAchievementStatus;
+        private static unsafe GSPolicyResponseCallback* mGSPolicyResponse;
+        private static unsafe GSGameplayStatsCallback* mGSGameplayStats;
+        private static unsafe GSClientGroupStatusCallback* mGSClientGroupStatus;
+        private static unsafe GSReputationCallback* mGSReputation;
+        private static unsafe GameOverlayActivatedCallback* mGameOverlayActivated;
+        private static unsafe GameServerChangeRequestedCallback* mGameServerChangeRequested;
+        private static unsafe GameLobbyJoinRequestedCallback* mGameLobbyJoinRequested;
+        private static unsafe LobbyDataUpdateCallback* mLobbyDataUpdate;
+        private static unsafe LobbyChatUpdateCallback* mLobbyChatUpdate;
+        private static unsafe LobbyChatMsgCallback* mLobbyChatMsg;
+        private static unsafe DlcInstalledCallback* mDlcInstalled;
+        private static unsafe GamepadTextInputDismissedCallback* mGamepadTextInputDismissed;
+
+        #endregion Members
+
+        #region Methods
+
+        /// <summary>
+        /// These delegates are what native code calls back into. They are held in static fields so
+        /// the garbage collector keeps them reachable for as long as native code may invoke them. A
+        /// delegate held only in a local could be collected while its function pointer is still in
+        /// use, and the next callback would then call into freed memory.
+        /// </summary>
+        private static unsafe D_P2PSessionRequest_t mOnP2PSessionRequest;
+        private static unsafe D_P2PSessionConnectFail_t mOnP2PSessionConnectFail;
+        private static unsafe D_SocketStatusCallback_t mOnSocketStatusCallback;
+        private static unsafe D_SteamServersConnected_t mOnSteamServersConnected;
+        private static unsafe D_SteamServerConnectFailure_t mOnSteamServerConnectFailure;
+        private static unsafe D_SteamServersDisconnected_t mOnSteamServersDisconnected;
+        private static unsafe D_ClientGameServerDeny_t mOnClientGameServerDeny;
+        private static unsafe D_IPCFailure_t mOnIPCFailure;
+        private static unsafe D_ValidateAuthTicketResponse_t mOnValidateAuthTicketResponse;
+        private static unsafe D_GSClientApprove_t mOnGSClientApprove;
+        private static unsafe D_GSClientDeny_t mOnGSClientDeny;
+        private static unsafe D_GSClientKick_t mOnGSClientKick;
+        private static unsafe D_GSClientAchievementStatus_t mOnGSClientAchievementStatus;
+        private static unsafe D_GSPolicyResponse_t mOnGSPolicyResponse;
+        private static unsafe D_GSGameplayStats_t mOnGSGameplayStats;
+        private static unsafe D_GSClientGroupStatus_t mOnGSClientGroupStatus;
+        private static unsafe D_GSReputation_t mOnGSReputation;
+        private static unsafe D_UserStatsReceived_t mOnUserStatsReceived;
+        private static unsafe D_UserStatsStored_t mOnUserStatsStored;
+        private static unsafe D_UserAchievementStored_t mOnUserAchievementStored;
+        private static unsafe D_LeaderboardFindResult_t mOnLeaderboardFindResult;
+        private static unsafe D_LeaderboardScoresDownloaded_t mOnLeaderboardScoresDownloaded;
+        private static unsafe D_LeaderboardScoreUploaded_t mOnLeaderboardScoreUploaded;
+        private static unsafe D_NumberOfCurrentPlayers_t mOnNumberOfCurrentPlayers;
+        private static unsafe D_UserStatsUnloaded_t mOnUserStatsUnloaded;
+        private static unsafe D_UserAchievementIconFetched_t mOnUserAchievementIconFetched;
+        private static unsafe D_GameOverlayActivated_t mOnGameOverlayActivated;
+        private static unsafe D_GameServerChangeRequested_t mOnGameServerChangeRequested;
+        private static unsafe D_GameLobbyJoinRequested_t mOnGameLobbyJoinRequested;
+        private static unsafe D_GamepadTextInputDismissed_t mOnGamepadTextInputDismissed;
+        private static unsafe D_LobbyDataUpdate_t mOnLobbyDataUpdate;
+        private static unsafe D_LobbyChatUpdate_t mOnLobbyChatUpdate;
+        private static unsafe D_LobbyChatMsg_t mOnLobbyChatMsg;
+        private static unsafe D_DlcInstalled_t mOnDlcInstalled;
+
+        /// <summary>
+        /// Copying the event into a local before the null check means one snapshot is both tested
+        /// and invoked. If another thread removes the last subscriber between the check and the
+        /// call, this still does not throw NullReferenceException. Every raise_* method below
+        /// follows the same pattern.
+        /// </summary>
+        protected static void raise_P2PSessionRequest(P2PSessionRequest value0)
+        {
+            Action<P2PSessionRequest> handler = null;
+
+            handler = P2PSessionRequest;
+            // With no subscribers, the notification is simply dropped; nothing is queued for
+            // handlers added later.
+            if ((handler != null))
+            {
+                // Handlers run synchronously inside the native dispatch. A slow handler delays
+                // every other notification delivered in the same RunCallbacks call.
+                handler(value0);
+            }
+        }
+
+        protected static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
+        {
+            Action<P2PSessionConnectFail> handler = null;
+
+            handler = P2PSessionConnectFail;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_SocketStatusCallback(SocketStatusCallback value0)
+        {
+            Action<SocketStatusCallback> handler = null;
+
+            handler = SocketStatusCallback;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_SteamServersConnected(SteamServersConnected value0)
+        {
+            Action<SteamServersConnected> handler = null;
+
+            handler = SteamServersConnected;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
+        {
+            Action<SteamServerConnectFailure> handler = null;
+
+            handler = SteamServerConnectFailure;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
+        {
+            Action<SteamServersDisconnected> handler = null;
+
+            handler = SteamServersDisconnected;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
+        {
+            Action<ClientGameServerDeny> handler = null;
+
+            handler = ClientGameServerDeny;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_IPCFailure(IPCFailure value0)
+        {
+            Action<IPCFailure> handler = null;
+
+            handler = IPCFailure;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
+        {
+            Action<ValidateAuthTicketResponse> handler = null;
+
+            handler = ValidateAuthTicketResponse;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSClientApprove(GSClientApprove value0)
+        {
+            Action<GSClientApprove> handler = null;
+
+            handler = GSClientApprove;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSClientDeny(GSClientDeny value0)
+        {
+            Action<GSClientDeny> handler = null;
+
+            handler = GSClientDeny;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSClientKick(GSClientKick value0)
+        {
+            Action<GSClientKick> handler = null;
+
+            handler = GSClientKick;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
+        {
+            Action<GSClientAchievementStatus> handler = null;
+
+            handler = GSClientAchievementStatus;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSPolicyResponse(GSPolicyResponse value0)
+        {
+            Action<GSPolicyResponse> handler = null;
+
+            handler = GSPolicyResponse;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSGameplayStats(GSGameplayStats value0)
+        {
+            Action<GSGameplayStats> handler = null;
+
+            handler = GSGameplayStats;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
+        {
+            Action<GSClientGroupStatus> handler = null;
+
+            handler = GSClientGroupStatus;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GSReputation(GSReputation value0)
+        {
+            Action<GSReputation> handler = null;
+
+            handler = GSReputation;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GameOverlayActivated(GameOverlayActivated value0)
+        {
+            Action<GameOverlayActivated> handler = null;
+
+            handler = GameOverlayActivated;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GameServerChangeRequested(GameServerChangeRequested value0)
+        {
+            Action<GameServerChangeRequested> handler = null;
+
+            handler = GameServerChangeRequested;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GameLobbyJoinRequested(GameLobbyJoinRequested value0)
+        {
+            Action<GameLobbyJoinRequested> handler = null;
+
+            handler = GameLobbyJoinRequested;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_GamepadTextInputDismissed(GamepadTextInputDismissed value0)
+        {
+            Action<GamepadTextInputDismissed> handler = null;
+
+            handler = GamepadTextInputDismissed;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_LobbyDataUpdate(LobbyDataUpdate value0)
+        {
+            Action<LobbyDataUpdate> handler = null;
+
+            handler = LobbyDataUpdate;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_LobbyChatUpdate(LobbyChatUpdate value0)
+        {
+            Action<LobbyChatUpdate> handler = null;
+
+            handler = LobbyChatUpdate;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_LobbyChatMsg(LobbyChatMsg value0)
+        {
+            Action<LobbyChatMsg> handler = null;
+
+            handler = LobbyChatMsg;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        protected static void raise_DlcInstalled(DlcInstalled value0)
+        {
+            Action<DlcInstalled> handler = null;
+
+            handler = DlcInstalled;
+            if ((handler != null))
+            {
+                handler(value0);
+            }
+        }
+
+        /// <summary>
+        /// Entry point called from native code with a pointer to the library's struct. The managed
+        /// object is built from the pointer before the event is raised, so handlers receive a
+        /// managed type rather than the raw pointer. The pointer itself is used only inside this
+        /// call.
+        /// </summary>
+        private static unsafe void OnP2PSessionRequest(P2PSessionRequest_t* iValue)
+        {
+            // The wrapper is constructed here, on the dispatching thread, while the native struct
+            // is being delivered.
+            P2PSessionRequest managedRef = new P2PSessionRequest(iValue);
+
+            raise_P2PSessionRequest(managedRef);
+
+            return;
+        }
+        private static unsafe void OnP2PSessionConnectFail(P2PSessionConnectFail_t* iValue)
+        {
+            P2PSessionConnectFail managedRef = new P2PSessionConnectFail(iValue);
+
+            raise_P2PSessionConnectFail(managedRef);
+
+            return;
+        }
+        private static unsafe void OnSocketStatusCallback(SocketStatusCallback_t* iValue)
+        {
+            SocketStatusCallback managedRef = new SocketStatusCallback(iValue);
+
+            raise_SocketStatusCallback(managedRef);
+
+            return;
+        }
+        private static unsafe void OnSteamServersConnected(SteamServersConnected_t* iValue)
+        {
+            SteamServersConnected managedRef = new SteamServersConnected(iValue);
+
+            raise_SteamServersConnected(managedRef);
+
+            return;
+        }
+        private static unsafe void OnSteamServerConnectFailure(SteamServerConnectFailure_t* iValue)
+        {
+            SteamServerConnectFailure managedRef = new SteamServerConnectFailure(iValue);
+
+            raise_SteamServerConnectFailure(managedRef);
+
+            return;
+        }
+        private static unsafe void OnSteamServersDisconnected(SteamServersDisconnected_t* iValue)
+        {
+            SteamServersDisconnected managedRef = new SteamServersDisconnected(iValue);
+
+            raise_SteamServersDisconnected(managedRef);
+
+            return;
+        }
+        private static unsafe void OnClientGameServerDeny(ClientGameServerDeny_t* iValue)
+        {
+            ClientGameServerDeny managedRef = new ClientGameServerDeny(iValue);
+
+            raise_ClientGameServerDeny(managedRef);
+
+            return;
+        }
+        private static unsafe void OnIPCFailure(IPCFailure_t* iValue)
+        {
+            IPCFailure managedRef = new IPCFailure(iValue);
+
+            raise_IPCFailure(managedRef);
+
+            return;
+        }
+        private static unsafe void OnValidateAuthTicketResponse(ValidateAuthTicketResponse_t* iValue)
+        {
+            ValidateAuthTicketResponse managedRef = new ValidateAuthTicketResponse(iValue);
+
+            raise_ValidateAuthTicketResponse(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSClientApprove(GSClientApprove_t* iValue)
+        {
+            GSClientApprove managedRef = new GSClientApprove(iValue);
+
+            raise_GSClientApprove(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSClientDeny(GSClientDeny_t* iValue)
+        {
+            GSClientDeny managedRef = new GSClientDeny(iValue);
+
+            raise_GSClientDeny(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSClientKick(GSClientKick_t* iValue)
+        {
+            GSClientKick managedRef = new GSClientKick(iValue);
+
+            raise_GSClientKick(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSClientAchievementStatus(GSClientAchievementStatus_t* iValue)
+        {
+            GSClientAchievementStatus managedRef = new GSClientAchievementStatus(iValue);
+
+            raise_GSClientAchievementStatus(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSPolicyResponse(GSPolicyResponse_t* iValue)
+        {
+            GSPolicyResponse managedRef = new GSPolicyResponse(iValue);
+
+            raise_GSPolicyResponse(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSGameplayStats(GSGameplayStats_t* iValue)
+        {
+            GSGameplayStats managedRef = new GSGameplayStats(iValue);
+
+            raise_GSGameplayStats(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSClientGroupStatus(GSClientGroupStatus_t* iValue)
+        {
+            GSClientGroupStatus managedRef = new GSClientGroupStatus(iValue);
+
+            raise_GSClientGroupStatus(managedRef);
+
+            return;
+        }
+        private static unsafe void OnGSReputation(GSReputation_t* iValue)
+        {
+            GSReputation managedRef = new GSReputation(iValue);
+
+            raise_GSReputation(managedRef);
+
+            return;
+        }
+        /// <summary>
+        /// The managed object is built, but no event is raised from this method, so subscribers see
+        /// nothing for this notification. The same holds for the stats, achievement, leaderboard
+        /// and player-count handlers that follow.
+        /// </summary>
+        private static unsafe void OnUserStatsReceived(UserStatsReceived_t* iValue)
+        {
+            UserStatsReceived managedRef = new UserStatsReceived(iValue);
+
+            return;
+        }
+        private static unsafe void OnUserStatsStored(UserStatsStored_t* iValue)
+        {
+            UserStatsStored managedRef = new UserStatsStored(iValue);
+
+            return;
+        }
+        private static unsafe void OnUserAchievementStored(UserAchievementStored_t* iValue)
+        {
+            UserAchievementStored managedRef = new UserAchievementStored(iValue);
+
+            return;
+        }
+        private static unsafe void OnLeaderboardFindResult(LeaderboardFindResult_t* iValue)
+        {
+            LeaderboardFindResult managedRef = new LeaderboardFindResult(iValue);
+
+            return;
+        }
+        private static unsafe void OnLeaderboardScoresDownloaded(LeaderboardScoresDownloaded_t* iValue)
+        {
+            LeaderboardScoresDownloaded managedRef = new LeaderboardScoresDownloaded(iValue);
+
+            return;
+        }
+        private static unsafe void OnLeaderboardScoreUploaded(LeaderboardScoreUploaded_t* iValue)
+        {
+            LeaderboardScoreUploaded managedRef = new LeaderboardScoreUploaded(iValue);
+
+            return;
+        }
+        private static unsafe void OnNumberOfCurrentPlayers(NumberOfCurrentPlayers_t* iValue)
+        {
+            NumberOfCurrentPlayers managedRef = new NumberOfCurrentPlayers(iValue);
+
+            return;
+        }
+        private static unsafe void OnUserStatsUnloaded(UserStatsUnloaded_t* iValue)
+        {
+            UserStatsUnloaded managedRef = new UserStatsUnloaded(iValue);
+
+            return;
+        }
+
+        private static unsafe void OnUserAchievementIconFetched(UserAchievementIconFetched_t* iValue)
+        {
+            UserAchievementIconFetched managedRef = new UserAchievementIconFetched(iValue);
+
+            return;
+        }
+
+        /// <summary>
+        /// Same wrap-then-raise pattern as the other handlers. The event fires on the thread
+        /// pumping RunCallbacks.
+        /// </summary>
+        private static unsafe void OnGameOverlayActivated(GameOverlayActivated_t* iValue)
+        {
+            GameOverlayActivated managedRef = new GameOverlayActivated(iValue);
+
+            raise_GameOverlayActivated(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnGameServerChangeRequested(GameServerChangeRequested_t* iValue)
+        {
+            GameServerChangeRequested managedRef = new GameServerChangeRequested(iValue);
+
+            raise_GameServerChangeRequested(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnGameLobbyJoinRequested(GameLobbyJoinRequested_t* iValue)
+        {
+            GameLobbyJoinRequested managedRef = new GameLobbyJoinRequested(iValue);
+
+            raise_GameLobbyJoinRequested(managedRef);
+
+            return;
+        }
+
+        /// <summary>
+        /// Wraps the native struct and raises GamepadTextInputDismissed on the thread that runs
+        /// RunCallbacks.
+        /// </summary>
+        private static unsafe void OnGamepadTextInputDismissed(GamepadTextInputDismissed_t* iValue)
+        {
+            GamepadTextInputDismissed managedRef = new GamepadTextInputDismissed(iValue);
+
+            raise_GamepadTextInputDismissed(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnLobbyDataUpdate(LobbyDataUpdate_t* iValue)
+        {
+            LobbyDataUpdate managedRef = new LobbyDataUpdate(iValue);
+
+            raise_LobbyDataUpdate(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnLobbyChatUpdate(LobbyChatUpdate_t* iValue)
+        {
+            LobbyChatUpdate managedRef = new LobbyChatUpdate(iValue);
+
+            raise_LobbyChatUpdate(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnLobbyChatMsg(LobbyChatMsg_t* iValue)
+        {
+            LobbyChatMsg managedRef = new LobbyChatMsg(iValue);
+
+            raise_LobbyChatMsg(managedRef);
+
+            return;
+        }
+
+        private static unsafe void OnDlcInstalled(DlcInstalled_t* iValue)
+        {
+            DlcInstalled managedRef = new DlcInstalled(iValue);
+
+            raise_DlcInstalled(managedRef);
+
+            return;
+        }
+
+        #endregion Methods
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Passes the app ID to the native library. A true result means the library has asked for
+        /// the process to be relaunched through the platform client, so the caller should exit
+        /// instead of continuing to start up. A false result means the game may keep running.
+        /// </summary>
+        public static bool RestartAppIfNecessary(uint iAppID)
+        {
+            var returnValue = Module1.SteamAPI_RestartAppIfNecessary(iAppID);
+
+            return returnValue;
+        }
+        /// <summary>
+        /// Stops the native library first, then deletes every native callback object that was
+        /// created. A field still null means that callback was never set up, so it is skipped. Once
+        /// this returns, no event in this class fires again unless the callbacks are recreated.
+        /// </summary>
+        public static unsafe void Shutdown()
+        {
+            // The library is shut down before the callback objects are deleted. No notification
+            // can then be dispatched into an object while it is being freed.
+            Module1.SteamAPI_Shutdown();
+
+            // Each null check is needed because a callback object exists only if it was created
+            // earlier. Passing null to the matching Delete function is not something the shown
+            // code relies on.
+            if (mP2PSessionRequest != null)
+            {
+                // The same second argument is passed to every Delete call below. Keep it identical
+                // when adding a new callback type.
+                Module1.DeleteP2PSessionRequestCallback(mP2PSessionRequest, 1u);
+            }
+            if (mP2PSessionConnectFail != null)
+            {
+                Module1.DeleteP2PSessionConnectFailCallback(mP2PSessionConnectFail, 1u);
+            }
+            if (mSocketStatusCallback != null)
+            {
+                Module1.DeleteSocketStatusCallbackCallback(mSocketStatusCallback, 1u);
+            }
+            if (mSteamServersConnected != null)
+            {
+                Module1.DeleteSteamServersConnectedCallback(mSteamServersConnected, 1u);
+            }
+            if (mSteamServerConnectFailure != null)
+            {
+                Module1.DeleteSteamServerConnectFailureCallback(mSteamServerConnectFailure, 1u);
+            }
+            if (mSteamServersDisconnected != null)
+            {
+                Module1.DeleteSteamServersDisconnectedCallback(mSteamServersDisconnected, 1u);
+            }
+            if (mClientGameServerDeny != null)
+            {
+                Module1.DeleteClientGameServerDenyCallback(mClientGameServerDeny, 1u);
+            }
+            if (mIPCFailure != null)
+            {
+                Module1.DeleteIPCFailureCallback(mIPCFailure, 1u);
+            }
+            if (mValidateAuthTicketResponse != null)
+            {
+                Module1.DeleteValidateAuthTicketResponseCallback(mValidateAuthTicketResponse, 1u);
+            }
+            if (mGSClientApprove != null)
+            {
+                Module1.DeleteGSClientApproveCallback(mGSClientApprove, 1u);
+            }
+            if (mGSClientDeny != null)
+            {
+                Module1.DeleteGSClientDenyCallback(mGSClientDeny, 1u);
+            }
+            if (mGSClientKick != null)
+            {
+                Module1.DeleteGSClientKickCallback(mGSClientKick, 1u);
+            }
+            if (mGSClientAchievementStatus != null)
+            {
+                Module1.DeleteGSClientAchievementStatusCallback(mGSClientAchievementStatus, 1u);
+            }
+            if (mGSPolicyResponse != null)
+            {
+                Module1.DeleteGSPolicyResponseCallback(mGSPolicyResponse, 1u);
+            }
+            if (mGSGameplayStats != null)
+            {
+                Module1.DeleteGSGameplayStatsCallback(mGSGameplayStats, 1u);
+            }
+            if (mGSClientGroupStatus != null)
+            {
+                Module1.DeleteGSClientGroupStatusCallback(mGSClientGroupStatus, 1u);
+            }
+            if (mGSReputation != null)
+            {
+                Module1.DeleteGSReputationCallback(mGSReputation, 1u);
+            }
+            if (mGameOverlayActivated != null)
+            {
+                Module1.DeleteGameOverlayActivatedCallback(mGameOverlayActivated, 1u);
+            }
+            if (mGameServerChangeRequested != null)
+            {
+                Module1.DeleteGameServerChangeRequestedCallback(mGameServerChangeRequested, 1u);
+            }
+            if (mGameLobbyJoinRequested != null)
+            {
+                Module1.DeleteGameLobbyJoinRequestedCallback(mGameLobbyJoinRequested, 1u);
+            }
+            if (mLobbyDataUpdate != null)
+            {
+                Module1.DeleteLobbyDataUpdateCallback(mLobbyDataUpdate, 1u);
+            }
+            if (mLobbyChatUpdate != null)
+            {
+                Module1.DeleteLobbyChatUpdateCallback(mLobbyChatUpdate, 1u);
+            }
+            if (mLobbyChatMsg != null)
+            {
+                Module1.DeleteLobbyChatMsgCallback(mLobbyChatMsg, 1u);
+            }
+            if (mDlcInstalled != null)
+            {
+                Module1.DeleteDlcInstalledCallback(mDlcInstalled, 1u);
+            }
+        }
+        /// <summary>
+        /// Pumps pending native notifications. Every event in this class is raised from inside this
+        /// call, on the calling thread. If it is not called regularly, no events arrive at all, and
+        /// notifications pile up until the next call.
+        /// </summary>
+        public static void RunCallbacks()
+        {
+            Module1.SteamAPI_RunCallbacks();
+
+            return;
+        }
+
+        #endregion
+    }
+}

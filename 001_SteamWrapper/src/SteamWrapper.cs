@@ -1,0 +1,1052 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace SteamWrapper
+{
+	/// <summary>
+	/// Static bridge that forwards native game-server notifications as .NET events. Each
+	/// notification has three fields: a managed event, a native registration pointer and a delegate
+	/// field of type D_*_t. The delegate field keeps a managed reference to the handler target, so
+	/// the garbage collector does not collect it while native code can still call it.
+	/// </summary>
+	public static class SteamGameServer
+	{
+		private static Action<P2PSessionRequest> mP2PSessionRequestEvent;
+
+		private static Action<P2PSessionConnectFail> mP2PSessionConnectFailEvent;
+
+		private static Action<SocketStatusCallback> mSocketStatusCallbackEvent;
+
+		private static Action<SteamServersConnected> mSteamServersConnectedEvent;
+
+		private static Action<SteamServerConnectFailure> mSteamServerConnectFailureEvent;
+
+		private static Action<SteamServersDisconnected> mSteamServersDisconnectedEvent;
+
+		private static Action<ClientGameServerDeny> mClientGameServerDenyEvent;
+
+		private static Action<IPCFailure> mIPCFailureEvent;
+
+		private static Action<ValidateAuthTicketResponse> mValidateAuthTicketResponseEvent;
+
+		private static Action<GSClientApprove> mGSClientApproveEvent;
+
+		private static Action<GSClientDeny> mGSClientDenyEvent;
+
+		private static Action<GSClientKick> mGSClientKickEvent;
+
+		private static Action<GSClientAchievementStatus> mGSClientAchievementStatusEvent;
+
+		private static Action<GSPolicyResponse> mGSPolicyResponseEvent;
+
+		private static Action<GSGameplayStats> mGSGameplayStatsEvent;
+
+		private static Action<GSClientGroupStatus> mGSClientGroupStatusEvent;
+
+		private static Action<GSReputation> mGSReputationEvent;
+
+		/// <summary>
+		/// Native registration objects. They stay null until they are registered and are released
+		/// only in Shutdown.
+		/// </summary>
+		private static unsafe av* mP2PSessionRequest;
+
+		private static unsafe aw* mP2PSessionConnectFail;
+
+		private static unsafe ax* mSocketStatusCallback;
+
+		private static unsafe ay* mSteamServersConnected;
+
+		private static unsafe az* mSteamServerConnectFailure;
+
+		private static unsafe ba* mSteamServersDisconnected;
+
+		private static unsafe bb* mClientGameServerDeny;
+
+		private static unsafe bc* mIPCFailure;
+
+		private static unsafe bd* mValidateAuthTicketResponse;
+
+		private static unsafe be* mGSClientApprove;
+
+		private static unsafe bf* mGSClientDeny;
+
+		private static unsafe bg* mGSClientKick;
+
+		private static unsafe bh* mGSClientAchievementStatus;
+
+		private static unsafe bi* mGSPolicyResponse;
+
+		private static unsafe bj* mGSGameplayStats;
+
+		private static unsafe bk* mGSClientGroupStatus;
+
+		private static unsafe bl* mGSReputation;
+
+		/// <summary>
+		/// These delegate fields must stay alive as long as their native registration exists. If
+		/// one is dropped or reassigned early, native code could call into a delegate that has
+		/// already been collected.
+		/// </summary>
+		private static D_P2PSessionRequest_t mOnP2PSessionRequest;
+
+		private static D_P2PSessionConnectFail_t mOnP2PSessionConnectFail;
+
+		private static D_SocketStatusCallback_t mOnSocketStatusCallback;
+
+		private static D_SteamServersConnected_t mOnSteamServersConnected;
+
+		private static D_SteamServerConnectFailure_t mOnSteamServerConnectFailure;
+
+		private static D_SteamServersDisconnected_t mOnSteamServersDisconnected;
+
+		private static D_ClientGameServerDeny_t mOnClientGameServerDeny;
+
+		private static D_IPCFailure_t mOnIPCFailure;
+
+		private static D_ValidateAuthTicketResponse_t mOnValidateAuthTicketResponse;
+
+		private static D_GSClientApprove_t mOnGSClientApprove;
+
+		private static D_GSClientDeny_t mOnGSClientDeny;
+
+		private static D_GSClientKick_t mOnGSClientKick;
+
+		private static D_GSClientAchievementStatus_t mOnGSClientAchievementStatus;
+
+		private static D_GSPolicyResponse_t mOnGSPolicyResponse;
+
+		private static D_GSGameplayStats_t mOnGSGameplayStats;
+
+		private static D_GSClientGroupStatus_t mOnGSClientGroupStatus;
+
+		private static D_GSReputation_t mOnGSReputation;
+
+		public static event Action<P2PSessionRequest> P2PSessionRequest
+		{
+			// Synchronized locks on the type for a static member, so handlers added and removed on
+			// different threads are not lost through racing Combine/Remove calls.
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mP2PSessionRequestEvent = (Action<P2PSessionRequest>)Delegate.Combine(mP2PSessionRequestEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mP2PSessionRequestEvent = (Action<P2PSessionRequest>)Delegate.Remove(mP2PSessionRequestEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_P2PSessionRequest(P2PSessionRequest value0)
+		{
+			// The field is read once into a local, so a handler removed on another thread between
+			// the null check and Invoke cannot cause a NullReferenceException. With no
+			// subscribers, the notification is simply dropped.
+			Action<P2PSessionRequest> obj = null;
+			obj = mP2PSessionRequestEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<P2PSessionConnectFail> P2PSessionConnectFail
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mP2PSessionConnectFailEvent = (Action<P2PSessionConnectFail>)Delegate.Combine(mP2PSessionConnectFailEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mP2PSessionConnectFailEvent = (Action<P2PSessionConnectFail>)Delegate.Remove(mP2PSessionConnectFailEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
+		{
+			Action<P2PSessionConnectFail> obj = null;
+			obj = mP2PSessionConnectFailEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<SocketStatusCallback> SocketStatusCallback
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mSocketStatusCallbackEvent = (Action<SocketStatusCallback>)Delegate.Combine(mSocketStatusCallbackEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mSocketStatusCallbackEvent = (Action<SocketStatusCallback>)Delegate.Remove(mSocketStatusCallbackEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_SocketStatusCallback(SocketStatusCallback value0)
+		{
+			Action<SocketStatusCallback> obj = null;
+			obj = mSocketStatusCallbackEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<SteamServersConnected> SteamServersConnected
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mSteamServersConnectedEvent = (Action<SteamServersConnected>)Delegate.Combine(mSteamServersConnectedEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mSteamServersConnectedEvent = (Action<SteamServersConnected>)Delegate.Remove(mSteamServersConnectedEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_SteamServersConnected(SteamServersConnected value0)
+		{
+			Action<SteamServersConnected> obj = null;
+			obj = mSteamServersConnectedEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<SteamServerConnectFailure> SteamServerConnectFailure
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mSteamServerConnectFailureEvent = (Action<SteamServerConnectFailure>)Delegate.Combine(mSteamServerConnectFailureEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mSteamServerConnectFailureEvent = (Action<SteamServerConnectFailure>)Delegate.Remove(mSteamServerConnectFailureEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
+		{
+			Action<SteamServerConnectFailure> obj = null;
+			obj = mSteamServerConnectFailureEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<SteamServersDisconnected> SteamServersDisconnected
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mSteamServersDisconnectedEvent = (Action<SteamServersDisconnected>)Delegate.Combine(mSteamServersDisconnectedEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mSteamServersDisconnectedEvent = (Action<SteamServersDisconnected>)Delegate.Remove(mSteamServersDisconnectedEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
+		{
+			Action<SteamServersDisconnected> obj = null;
+			obj = mSteamServersDisconnectedEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<ClientGameServerDeny> ClientGameServerDeny
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mClientGameServerDenyEvent = (Action<ClientGameServerDeny>)Delegate.Combine(mClientGameServerDenyEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mClientGameServerDenyEvent = (Action<ClientGameServerDeny>)Delegate.Remove(mClientGameServerDenyEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
+		{
+			Action<ClientGameServerDeny> obj = null;
+			obj = mClientGameServerDenyEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<IPCFailure> IPCFailure
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mIPCFailureEvent = (Action<IPCFailure>)Delegate.Combine(mIPCFailureEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mIPCFailureEvent = (Action<IPCFailure>)Delegate.Remove(mIPCFailureEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_IPCFailure(IPCFailure value0)
+		{
+			Action<IPCFailure> obj = null;
+			obj = mIPCFailureEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<ValidateAuthTicketResponse> ValidateAuthTicketResponse
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mValidateAuthTicketResponseEvent = (Action<ValidateAuthTicketResponse>)Delegate.Combine(mValidateAuthTicketResponseEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mValidateAuthTicketResponseEvent = (Action<ValidateAuthTicketResponse>)Delegate.Remove(mValidateAuthTicketResponseEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
+		{
+			Action<ValidateAuthTicketResponse> obj = null;
+			obj = mValidateAuthTicketResponseEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSClientApprove> GSClientApprove
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSClientApproveEvent = (Action<GSClientApprove>)Delegate.Combine(mGSClientApproveEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSClientApproveEvent = (Action<GSClientApprove>)Delegate.Remove(mGSClientApproveEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSClientApprove(GSClientApprove value0)
+		{
+			Action<GSClientApprove> obj = null;
+			obj = mGSClientApproveEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSClientDeny> GSClientDeny
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSClientDenyEvent = (Action<GSClientDeny>)Delegate.Combine(mGSClientDenyEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSClientDenyEvent = (Action<GSClientDeny>)Delegate.Remove(mGSClientDenyEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSClientDeny(GSClientDeny value0)
+		{
+			Action<GSClientDeny> obj = null;
+			obj = mGSClientDenyEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSClientKick> GSClientKick
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSClientKickEvent = (Action<GSClientKick>)Delegate.Combine(mGSClientKickEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSClientKickEvent = (Action<GSClientKick>)Delegate.Remove(mGSClientKickEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSClientKick(GSClientKick value0)
+		{
+			Action<GSClientKick> obj = null;
+			obj = mGSClientKickEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSClientAchievementStatus> GSClientAchievementStatus
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSClientAchievementStatusEvent = (Action<GSClientAchievementStatus>)Delegate.Combine(mGSClientAchievementStatusEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSClientAchievementStatusEvent = (Action<GSClientAchievementStatus>)Delegate.Remove(mGSClientAchievementStatusEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
+		{
+			Action<GSClientAchievementStatus> obj = null;
+			obj = mGSClientAchievementStatusEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSPolicyResponse> GSPolicyResponse
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSPolicyResponseEvent = (Action<GSPolicyResponse>)Delegate.Combine(mGSPolicyResponseEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSPolicyResponseEvent = (Action<GSPolicyResponse>)Delegate.Remove(mGSPolicyResponseEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSPolicyResponse(GSPolicyResponse value0)
+		{
+			Action<GSPolicyResponse> obj = null;
+			obj = mGSPolicyResponseEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSGameplayStats> GSGameplayStats
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSGameplayStatsEvent = (Action<GSGameplayStats>)Delegate.Combine(mGSGameplayStatsEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSGameplayStatsEvent = (Action<GSGameplayStats>)Delegate.Remove(mGSGameplayStatsEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSGameplayStats(GSGameplayStats value0)
+		{
+			Action<GSGameplayStats> obj = null;
+			obj = mGSGameplayStatsEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSClientGroupStatus> GSClientGroupStatus
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSClientGroupStatusEvent = (Action<GSClientGroupStatus>)Delegate.Combine(mGSClientGroupStatusEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSClientGroupStatusEvent = (Action<GSClientGroupStatus>)Delegate.Remove(mGSClientGroupStatusEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
+		{
+			Action<GSClientGroupStatus> obj = null;
+			obj = mGSClientGroupStatusEvent;
+			obj?.Invoke(value0);
+		}
+
+		public static event Action<GSReputation> GSReputation
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				mGSReputationEvent = (Action<GSReputation>)Delegate.Combine(mGSReputationEvent, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				mGSReputationEvent = (Action<GSReputation>)Delegate.Remove(mGSReputationEvent, value);
+			}
+		}
+
+		[SpecialName]
+		private static void raise_GSReputation(GSReputation value0)
+		{
+			Action<GSReputation> obj = null;
+			obj = mGSReputationEvent;
+			obj?.Invoke(value0);
+		}
+
+		/// <summary>
+		/// The native game server is shut down first so that no callback can arrive once the
+		/// registrations are released below.
+		/// </summary>
+		public unsafe static void Shutdown()
+		{
+			Module1.SteamGameServer_Shutdown();
+			// The registrations are released in the reverse order of the field declarations,
+			// ending with P2PSessionRequest. Each one is checked for null, so a registration that
+			// was never made is skipped.
+			bl* ptr = mGSReputation;
+			if (ptr != null)
+			{
+				// The second argument of 1 matches the call used to release every other
+				// registration in this file.
+				_ = Module1.abj(ptr, 1u);
+			}
+			bk* ptr2 = mGSClientGroupStatus;
+			if (ptr2 != null)
+			{
+				_ = Module1.abi(ptr2, 1u);
+			}
+			bj* ptr3 = mGSGameplayStats;
+			if (ptr3 != null)
+			{
+				_ = Module1.abh(ptr3, 1u);
+			}
+			bi* ptr4 = mGSPolicyResponse;
+			if (ptr4 != null)
+			{
+				_ = Module1.abg(ptr4, 1u);
+			}
+			bh* ptr5 = mGSClientAchievementStatus;
+			if (ptr5 != null)
+			{
+				_ = Module1.abf(ptr5, 1u);
+			}
+			bg* ptr6 = mGSClientKick;
+			if (ptr6 != null)
+			{
+				_ = Module1.abe(ptr6, 1u);
+			}
+			bf* ptr7 = mGSClientDeny;
+			if (ptr7 != null)
+			{
+				_ = Module1.abd(ptr7, 1u);
+			}
+			be* ptr8 = mGSClientApprove;
+			if (ptr8 != null)
+			{
+				_ = Module1.abc(ptr8, 1u);
+			}
+			bd* ptr9 = mValidateAuthTicketResponse;
+			if (ptr9 != null)
+			{
+				_ = Module1.abb(ptr9, 1u);
+			}
+			bc* ptr10 = mIPCFailure;
+			if (ptr10 != null)
+			{
+				_ = Module1.aba(ptr10, 1u);
+			}
+			bb* ptr11 = mClientGameServerDeny;
+			if (ptr11 != null)
+			{
+				_ = Module1.aaz(ptr11, 1u);
+			}
+			ba* ptr12 = mSteamServersDisconnected;
+			if (ptr12 != null)
+			{
+				_ = Module1.aay(ptr12, 1u);
+			}
+			az* ptr13 = mSteamServerConnectFailure;
+			if (ptr13 != null)
+			{
+				_ = Module1.aax(ptr13, 1u);
+			}
+			ay* ptr14 = mSteamServersConnected;
+			if (ptr14 != null)
+			{
+				_ = Module1.aaw(ptr14, 1u);
+			}
+			ax* ptr15 = mSocketStatusCallback;
+			if (ptr15 != null)
+			{
+				_ = Module1.aav(ptr15, 1u);
+			}
+			aw* ptr16 = mP2PSessionConnectFail;
+			if (ptr16 != null)
+			{
+				_ = Module1.aau(ptr16, 1u);
+			}
+			av* ptr17 = mP2PSessionRequest;
+			if (ptr17 != null)
+			{
+				_ = Module1.aat(ptr17, 1u);
+			}
+		}
+
+		/// <summary>
+		/// Every event on this class is raised only from inside this call, synchronously and on the
+		/// calling thread. If it is never pumped, no handler ever runs.
+		/// </summary>
+		public static void RunCallbacks()
+		{
+			Module1.SteamGameServer_RunCallbacks();
+		}
+
+		/// <summary>
+		/// Runs inside SteamGameServer_RunCallbacks, on whatever thread called RunCallbacks; the
+		/// P2PSessionRequest wraps the native pointer, so handlers should not keep it past their
+		/// own call.
+		/// </summary>
+		private unsafe static void OnP2PSessionRequest(P2PSessionRequest_t* iValue)
+		{
+			P2PSessionRequest obj = new P2PSessionRequest(iValue);
+			raise_P2PSessionRequest(obj);
+		}
+
+		private unsafe static void OnP2PSessionConnectFail(P2PSessionConnectFail_t* iValue)
+		{
+			P2PSessionConnectFail obj = new P2PSessionConnectFail(iValue);
+			raise_P2PSessionConnectFail(obj);
+		}
+
+		private unsafe static void OnSocketStatusCallback(SocketStatusCallback_t* iValue)
+		{
+			SocketStatusCallback obj = new SocketStatusCallback(iValue);
+			raise_SocketStatusCallback(obj);
+		}
+
+		private unsafe static void OnSteamServersConnected(SteamServersConnected_t* iValue)
+		{
+			SteamServersConnected obj = new SteamServersConnected(iValue);
+			raise_SteamServersConnected(obj);
+		}
+
+		private unsafe static void OnSteamServerConnectFailure(SteamServerConnectFailure_t* iValue)
+		{
+			SteamServerConnectFailure obj = new SteamServerConnectFailure(iValue);
+			raise_SteamServerConnectFailure(obj);
+		}
+
+		private unsafe static void OnSteamServersDisconnected(SteamServersDisconnected_t* iValue)
+		{
+			SteamServersDisconnected obj = new SteamServersDisconnected(iValue);
+			raise_SteamServersDisconnected(obj);
+		}
+
+		private unsafe static void OnClientGameServerDeny(ClientGameServerDeny_t* iValue)
+		{
+			ClientGameServerDeny obj = new ClientGameServerDeny(iValue);
+			raise_ClientGameServerDeny(obj);
+		}
+
+		private unsafe static void OnIPCFailure(IPCFailure_t* iValue)
+		{
+			IPCFailure obj = new IPCFailure(iValue);
+			raise_IPCFailure(obj);
+		}
+
+		private unsafe static void OnValidateAuthTicketResponse(ValidateAuthTicketResponse_t* iValue)
+		{
+			ValidateAuthTicketResponse obj = new ValidateAuthTicketResponse(iValue);
+			raise_ValidateAuthTicketResponse(obj);
+		}
+
+		private unsafe static void OnGSClientApprove(GSClientApprove_t* iValue)
+		{
+			GSClientApprove obj = new GSClientApprove(iValue);
+			raise_GSClientApprove(obj);
+		}
+
+		private unsafe static void OnGSClientDeny(GSClientDeny_t* iValue)
+		{
+			GSClientDeny obj = new GSClientDeny(iValue);
+			raise_GSClientDeny(obj);
+		}
+
+		private unsafe static void OnGSClientKick(GSClientKick_t* iValue)
+		{
+			GSClientKick obj = new GSClientKick(iValue);
+			raise_GSClientKick(obj);
+		}
+
+		private unsafe static void OnGSClientAchievementStatus(GSClientAchievementStatus_t* iValue)
+		{
+			GSClientAchievementStatus obj = new GSClientAchievementStatus(iValue);
+			raise_GSClientAchievementStatus(obj);
+		}
+
+		private unsafe static void OnGSPolicyResponse(GSPolicyResponse_t* iValue)
+		{
+			GSPolicyResponse obj = new GSPolicyResponse(iValue);
+			raise_GSPolicyResponse(obj);
+		}
+
+		private unsafe static void OnGSGameplayStats(GSGameplayStats_t* iValue)
+		{
+			GSGameplayStats obj = new GSGameplayStats(iValue);
+			raise_GSGameplayStats(obj);
+		}
+
+		private unsafe static void OnGSClientGroupStatus(GSClientGroupStatus_t* iValue)
+		{
+			GSClientGroupStatus obj = new GSClientGroupStatus(iValue);
+			raise_GSClientGroupStatus(obj);
+		}
+
+		private unsafe static void OnGSReputation(GSReputation_t* iValue)
+		{
+			GSReputation obj = new GSReputation(iValue);
+			raise_GSReputation(obj);
+		}
+	}
+	/// <summary>
+	/// Every member is a fixed placeholder. Add and Remove always report success, the count is
+	/// always 0, any index returns an empty string, and NotifyShutdown does nothing.
+	/// </summary>
+	public static class SteamMasterServerUpdater
+	{
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool AddMasterServer(string pServerAddress)
+		{
+			bool flag = true;
+			return flag;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool RemoveMasterServer(string pServerAddress)
+		{
+			bool flag = true;
+			return flag;
+		}
+
+		public static int GetNumMasterServers()
+		{
+			int num = 0;
+			return num;
+		}
+
+		public static string GetMasterServerAddress(int iServer)
+		{
+			string result = "";
+			return result;
+		}
+
+		public static void NotifyShutdown()
+		{
+		}
+	}
+	/// <summary>
+	/// One-shot result holder. Func runs the callback once, then drops this instance from
+	/// sInstances. The static list is what keeps pending instances reachable until their result
+	/// arrives.
+	/// </summary>
+	internal class LobbyMatchListCallback : IDisposable
+	{
+		private unsafe delegate void D_Func(LobbyMatchList_t* iParam);
+
+		private static List<LobbyMatchListCallback> sInstances;
+
+		private D_Func mFuncCallback;
+
+		private Action<LobbyMatchList> mCallback;
+
+		private unsafe dl* mNativeCallback;
+
+		/// <summary>
+		/// mCallback runs before the instance is removed, so if the callback throws, the instance
+		/// stays in sInstances. sInstances must be non-null whenever a result is delivered.
+		/// </summary>
+		private unsafe void Func(LobbyMatchList_t* iParam)
+		{
+			LobbyMatchList obj = new LobbyMatchList(iParam);
+			mCallback(obj);
+			sInstances.Remove(this);
+			// The list is set to null once it empties, so whatever adds the next instance must
+			// recreate it first.
+			if (sInstances.Count == 0)
+			{
+				sInstances = null;
+			}
+		}
+
+		/// <summary>
+		/// Both free paths are identical. mNativeCallback is nulled after the release, so calling
+		/// Dispose more than once is harmless.
+		/// </summary>
+		private unsafe void FreeOnFinalize()
+		{
+			dl* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahj(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		private unsafe void FreeOnDispose()
+		{
+			dl* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahj(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		/// <summary>
+		/// disposing is true when called from Dispose() and false on the finalizer path. Either way
+		/// the native registration is released exactly once.
+		/// </summary>
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FreeOnDispose();
+				return;
+			}
+			FreeOnFinalize();
+		}
+
+		/// <summary>
+		/// The finalizer is suppressed after the native registration is freed, so the release is
+		/// not attempted twice.
+		/// </summary>
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Same one-shot pattern as LobbyMatchListCallback, carrying a LobbyCreated result.
+	/// </summary>
+	internal class LobbyCreatedCallback : IDisposable
+	{
+		private unsafe delegate void D_Func(LobbyCreated_t* iParam);
+
+		private static List<LobbyCreatedCallback> sInstances;
+
+		private D_Func mFuncCallback;
+
+		private Action<LobbyCreated> mCallback;
+
+		private unsafe dm* mNativeCallback;
+
+		/// <summary>
+		/// The callback runs before removal; the list is nulled when it empties, so it must be
+		/// recreated before the next instance is added.
+		/// </summary>
+		private unsafe void Func(LobbyCreated_t* iParam)
+		{
+			LobbyCreated obj = new LobbyCreated(iParam);
+			mCallback(obj);
+			sInstances.Remove(this);
+			if (sInstances.Count == 0)
+			{
+				sInstances = null;
+			}
+		}
+
+		private unsafe void FreeOnFinalize()
+		{
+			dm* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahk(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		private unsafe void FreeOnDispose()
+		{
+			dm* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahk(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FreeOnDispose();
+				return;
+			}
+			FreeOnFinalize();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Same one-shot pattern as LobbyMatchListCallback, carrying a LobbyEnter result.
+	/// </summary>
+	internal class LobbyEnterCallback : IDisposable
+	{
+		private unsafe delegate void D_Func(LobbyEnter_t* iParam);
+
+		private static List<LobbyEnterCallback> sInstances;
+
+		private D_Func mFuncCallback;
+
+		private Action<LobbyEnter> mCallback;
+
+		private unsafe dn* mNativeCallback;
+
+		/// <summary>
+		/// The callback runs before removal; the list is nulled when it empties, so it must be
+		/// recreated before the next instance is added.
+		/// </summary>
+		private unsafe void Func(LobbyEnter_t* iParam)
+		{
+			LobbyEnter obj = new LobbyEnter(iParam);
+			mCallback(obj);
+			sInstances.Remove(this);
+			if (sInstances.Count == 0)
+			{
+				sInstances = null;
+			}
+		}
+
+		private unsafe void FreeOnFinalize()
+		{
+			dn* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahl(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		private unsafe void FreeOnDispose()
+		{
+			dn* ptr = mNativeCallback;
+			if (ptr != null)
+			{
+				_ = Module1.ahl(ptr, 1u);
+			}
+			mNativeCallback = null;
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FreeOnDispose();
+				return;
+			}
+			FreeOnFinalize();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+	/// <summary>
+	/// Base class for server-list query results. Subclasses implement the three abstract methods.
+	/// The native object in mBase calls the private i* methods through the delegate fields below,
+	/// so those delegates must live as long as mBase does.
+	/// </summary>
+	public abstract class SteamMatchmakingServerListResponse : IDisposable
+	{
+		internal unsafe MatchmakingServerListResponse* mBase;
+
+		/// <summary>
+		/// These delegates are kept as fields so that the function pointers handed to native code
+		/// stay valid.
+		/// </summary>
+		private DServerResponse mResponded;
+
+		private DServerResponse mFailedToRespond;
+
+		private DRefreshComplete mComplete;
+
+		public abstract void ServerResponded(ServerListRequest hRequest, int iServer);
+
+		public abstract void ServerFailedToRespond(ServerListRequest hRequest, int iServer);
+
+		public abstract void RefreshComplete(ServerListRequest hRequest, MatchMakingServerResponse response);
+
+		/// <summary>
+		/// The raw request handle is wrapped in a ServerListRequest before the abstract method is
+		/// called. iServer is passed through unchanged as the index within that request.
+		/// </summary>
+		private unsafe void iServerResponded(void* hRequest, int iServer)
+		{
+			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
+			ServerResponded(hRequest2, iServer);
+		}
+
+		private unsafe void iServerFailedToRespond(void* hRequest, int iServer)
+		{
+			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
+			ServerFailedToRespond(hRequest2, iServer);
+		}
+
+		/// <summary>
+		/// The native enum is cast value for value to MatchMakingServerResponse, so the two enums
+		/// must keep the same numbering.
+		/// </summary>
+		private unsafe void iRefreshComplete(void* hRequest, EMatchMakingServerResponse response)
+		{
+			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
+			RefreshComplete(hRequest2, (MatchMakingServerResponse)response);
+		}
+
+		/// <summary>
+		/// mBase is not nulled after the delete, so a second Dispose would delete the same pointer
+		/// again.
+		/// </summary>
+		private unsafe void FreeOnDispose()
+		{
+			Module1.delete(mBase);
+		}
+
+		private unsafe void FreeOnFinalize()
+		{
+			Module1.delete(mBase);
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				FreeOnDispose();
+				return;
+			}
+			FreeOnFinalize();
+		}
+
+		public void Dispose()
+		{
+			Dispose(disposing: true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

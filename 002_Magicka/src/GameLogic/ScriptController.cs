@@ -1,0 +1,16 @@
+using Magicka.GameLogic.Entities;
+using Microsoft.Xna.Framework;
+using Magicka.Levels.Triggers;
+
+namespace Magicka.GameLogic
+{
+    /// <summary>
+    /// Currently holds no state or behaviour.
+    /// </summary>
+    public class ScriptController
+    {
+        public ScriptController()
+        {
+        }
+    }
+}
