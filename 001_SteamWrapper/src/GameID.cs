@@ -4,5 +4,9 @@ namespace SteamWrapper {
     /// </summary>
     public struct GameID {
         internal ulong value;
+
+        internal unsafe GameID(CGameID iGameID) {
+            value = GlobalFunctions.GetInternalValue(&iGameID);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 namespace SteamWrapper
 {
@@ -202,7 +203,7 @@ namespace SteamWrapper
         /// call, this still does not throw NullReferenceException. Every raise_* method below
         /// follows the same pattern.
         /// </summary>
-        protected static void raise_P2PSessionRequest(P2PSessionRequest value0)
+        private static void raise_P2PSessionRequest(P2PSessionRequest value0)
         {
             Action<P2PSessionRequest> handler = null;
 
@@ -217,7 +218,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
+        private static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
         {
             Action<P2PSessionConnectFail> handler = null;
 
@@ -228,7 +229,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_SocketStatusCallback(SocketStatusCallback value0)
+        private static void raise_SocketStatusCallback(SocketStatusCallback value0)
         {
             Action<SocketStatusCallback> handler = null;
 
@@ -239,7 +240,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_SteamServersConnected(SteamServersConnected value0)
+        private static void raise_SteamServersConnected(SteamServersConnected value0)
         {
             Action<SteamServersConnected> handler = null;
 
@@ -250,7 +251,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
+        private static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
         {
             Action<SteamServerConnectFailure> handler = null;
 
@@ -261,7 +262,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
+        private static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
         {
             Action<SteamServersDisconnected> handler = null;
 
@@ -272,7 +273,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
+        private static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
         {
             Action<ClientGameServerDeny> handler = null;
 
@@ -283,7 +284,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_IPCFailure(IPCFailure value0)
+        private static void raise_IPCFailure(IPCFailure value0)
         {
             Action<IPCFailure> handler = null;
 
@@ -294,7 +295,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
+        private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
         {
             Action<ValidateAuthTicketResponse> handler = null;
 
@@ -305,7 +306,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSClientApprove(GSClientApprove value0)
+        private static void raise_GSClientApprove(GSClientApprove value0)
         {
             Action<GSClientApprove> handler = null;
 
@@ -316,7 +317,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSClientDeny(GSClientDeny value0)
+        private static void raise_GSClientDeny(GSClientDeny value0)
         {
             Action<GSClientDeny> handler = null;
 
@@ -327,7 +328,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSClientKick(GSClientKick value0)
+        private static void raise_GSClientKick(GSClientKick value0)
         {
             Action<GSClientKick> handler = null;
 
@@ -338,7 +339,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
+        private static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
         {
             Action<GSClientAchievementStatus> handler = null;
 
@@ -349,7 +350,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSPolicyResponse(GSPolicyResponse value0)
+        private static void raise_GSPolicyResponse(GSPolicyResponse value0)
         {
             Action<GSPolicyResponse> handler = null;
 
@@ -360,7 +361,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSGameplayStats(GSGameplayStats value0)
+        private static void raise_GSGameplayStats(GSGameplayStats value0)
         {
             Action<GSGameplayStats> handler = null;
 
@@ -371,7 +372,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
+        private static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
         {
             Action<GSClientGroupStatus> handler = null;
 
@@ -382,7 +383,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GSReputation(GSReputation value0)
+        private static void raise_GSReputation(GSReputation value0)
         {
             Action<GSReputation> handler = null;
 
@@ -393,7 +394,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GameOverlayActivated(GameOverlayActivated value0)
+        private static void raise_GameOverlayActivated(GameOverlayActivated value0)
         {
             Action<GameOverlayActivated> handler = null;
 
@@ -404,7 +405,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GameServerChangeRequested(GameServerChangeRequested value0)
+        private static void raise_GameServerChangeRequested(GameServerChangeRequested value0)
         {
             Action<GameServerChangeRequested> handler = null;
 
@@ -415,7 +416,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GameLobbyJoinRequested(GameLobbyJoinRequested value0)
+        private static void raise_GameLobbyJoinRequested(GameLobbyJoinRequested value0)
         {
             Action<GameLobbyJoinRequested> handler = null;
 
@@ -426,7 +427,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_GamepadTextInputDismissed(GamepadTextInputDismissed value0)
+        private static void raise_GamepadTextInputDismissed(GamepadTextInputDismissed value0)
         {
             Action<GamepadTextInputDismissed> handler = null;
 
@@ -437,7 +438,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_LobbyDataUpdate(LobbyDataUpdate value0)
+        private static void raise_LobbyDataUpdate(LobbyDataUpdate value0)
         {
             Action<LobbyDataUpdate> handler = null;
 
@@ -448,7 +449,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_LobbyChatUpdate(LobbyChatUpdate value0)
+        private static void raise_LobbyChatUpdate(LobbyChatUpdate value0)
         {
             Action<LobbyChatUpdate> handler = null;
 
@@ -459,7 +460,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_LobbyChatMsg(LobbyChatMsg value0)
+        private static void raise_LobbyChatMsg(LobbyChatMsg value0)
         {
             Action<LobbyChatMsg> handler = null;
 
@@ -470,7 +471,7 @@ namespace SteamWrapper
             }
         }
 
-        protected static void raise_DlcInstalled(DlcInstalled value0)
+        private static void raise_DlcInstalled(DlcInstalled value0)
         {
             Action<DlcInstalled> handler = null;
 
@@ -772,6 +773,70 @@ namespace SteamWrapper
 
         #region Methods
 
+        /// <summary>
+        /// Starts the native library, then creates one native callback object for every
+        /// notification this class handles, each calling back into its On* method through the
+        /// delegate kept in its mOn* field. Returns false, creating nothing, if the library does not
+        /// start.
+        /// </summary>
+        public static unsafe bool Init()
+        {
+            if (!Module1.SteamAPI_Init())
+                return false;
+
+            mOnP2PSessionRequest = new D_P2PSessionRequest_t(OnP2PSessionRequest);
+            mP2PSessionRequest = Module1.CreateP2PSessionRequestCallback(Marshal.GetFunctionPointerForDelegate(mOnP2PSessionRequest), false);
+            mOnP2PSessionConnectFail = new D_P2PSessionConnectFail_t(OnP2PSessionConnectFail);
+            mP2PSessionConnectFail = Module1.CreateP2PSessionConnectFailCallback(Marshal.GetFunctionPointerForDelegate(mOnP2PSessionConnectFail), false);
+            mOnSocketStatusCallback = new D_SocketStatusCallback_t(OnSocketStatusCallback);
+            mSocketStatusCallback = Module1.CreateSocketStatusCallbackCallback(Marshal.GetFunctionPointerForDelegate(mOnSocketStatusCallback), false);
+            mOnSteamServersConnected = new D_SteamServersConnected_t(OnSteamServersConnected);
+            mSteamServersConnected = Module1.CreateSteamServersConnectedCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServersConnected), false);
+            mOnSteamServerConnectFailure = new D_SteamServerConnectFailure_t(OnSteamServerConnectFailure);
+            mSteamServerConnectFailure = Module1.CreateSteamServerConnectFailureCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServerConnectFailure), false);
+            mOnSteamServersDisconnected = new D_SteamServersDisconnected_t(OnSteamServersDisconnected);
+            mSteamServersDisconnected = Module1.CreateSteamServersDisconnectedCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServersDisconnected), false);
+            mOnClientGameServerDeny = new D_ClientGameServerDeny_t(OnClientGameServerDeny);
+            mClientGameServerDeny = Module1.CreateClientGameServerDenyCallback(Marshal.GetFunctionPointerForDelegate(mOnClientGameServerDeny), false);
+            mOnIPCFailure = new D_IPCFailure_t(OnIPCFailure);
+            mIPCFailure = Module1.CreateIPCFailureCallback(Marshal.GetFunctionPointerForDelegate(mOnIPCFailure), false);
+            mOnValidateAuthTicketResponse = new D_ValidateAuthTicketResponse_t(OnValidateAuthTicketResponse);
+            mValidateAuthTicketResponse = Module1.CreateValidateAuthTicketResponseCallback(Marshal.GetFunctionPointerForDelegate(mOnValidateAuthTicketResponse), false);
+            mOnGSClientApprove = new D_GSClientApprove_t(OnGSClientApprove);
+            mGSClientApprove = Module1.CreateGSClientApproveCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientApprove), false);
+            mOnGSClientDeny = new D_GSClientDeny_t(OnGSClientDeny);
+            mGSClientDeny = Module1.CreateGSClientDenyCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientDeny), false);
+            mOnGSClientKick = new D_GSClientKick_t(OnGSClientKick);
+            mGSClientKick = Module1.CreateGSClientKickCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientKick), false);
+            mOnGSClientAchievementStatus = new D_GSClientAchievementStatus_t(OnGSClientAchievementStatus);
+            mGSClientAchievementStatus = Module1.CreateGSClientAchievementStatusCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientAchievementStatus), false);
+            mOnGSPolicyResponse = new D_GSPolicyResponse_t(OnGSPolicyResponse);
+            mGSPolicyResponse = Module1.CreateGSPolicyResponseCallback(Marshal.GetFunctionPointerForDelegate(mOnGSPolicyResponse), false);
+            mOnGSGameplayStats = new D_GSGameplayStats_t(OnGSGameplayStats);
+            mGSGameplayStats = Module1.CreateGSGameplayStatsCallback(Marshal.GetFunctionPointerForDelegate(mOnGSGameplayStats), false);
+            mOnGSClientGroupStatus = new D_GSClientGroupStatus_t(OnGSClientGroupStatus);
+            mGSClientGroupStatus = Module1.CreateGSClientGroupStatusCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientGroupStatus), false);
+            mOnGSReputation = new D_GSReputation_t(OnGSReputation);
+            mGSReputation = Module1.CreateGSReputationCallback(Marshal.GetFunctionPointerForDelegate(mOnGSReputation), false);
+            mOnGameOverlayActivated = new D_GameOverlayActivated_t(OnGameOverlayActivated);
+            mGameOverlayActivated = Module1.CreateGameOverlayActivatedCallback(Marshal.GetFunctionPointerForDelegate(mOnGameOverlayActivated), false);
+            mOnGameServerChangeRequested = new D_GameServerChangeRequested_t(OnGameServerChangeRequested);
+            mGameServerChangeRequested = Module1.CreateGameServerChangeRequestedCallback(Marshal.GetFunctionPointerForDelegate(mOnGameServerChangeRequested), false);
+            mOnGameLobbyJoinRequested = new D_GameLobbyJoinRequested_t(OnGameLobbyJoinRequested);
+            mGameLobbyJoinRequested = Module1.CreateGameLobbyJoinRequestedCallback(Marshal.GetFunctionPointerForDelegate(mOnGameLobbyJoinRequested), false);
+            mOnLobbyDataUpdate = new D_LobbyDataUpdate_t(OnLobbyDataUpdate);
+            mLobbyDataUpdate = Module1.CreateLobbyDataUpdateCallback(Marshal.GetFunctionPointerForDelegate(mOnLobbyDataUpdate), false);
+            mOnLobbyChatUpdate = new D_LobbyChatUpdate_t(OnLobbyChatUpdate);
+            mLobbyChatUpdate = Module1.CreateLobbyChatUpdateCallback(Marshal.GetFunctionPointerForDelegate(mOnLobbyChatUpdate), false);
+            mOnLobbyChatMsg = new D_LobbyChatMsg_t(OnLobbyChatMsg);
+            mLobbyChatMsg = Module1.CreateLobbyChatMsgCallback(Marshal.GetFunctionPointerForDelegate(mOnLobbyChatMsg), false);
+            mOnDlcInstalled = new D_DlcInstalled_t(OnDlcInstalled);
+            mDlcInstalled = Module1.CreateDlcInstalledCallback(Marshal.GetFunctionPointerForDelegate(mOnDlcInstalled), false);
+            mOnGamepadTextInputDismissed = new D_GamepadTextInputDismissed_t(OnGamepadTextInputDismissed);
+            mGamepadTextInputDismissed = Module1.CreateGamepadTextInputDismissedCallback(Marshal.GetFunctionPointerForDelegate(mOnGamepadTextInputDismissed), false);
+
+            return true;
+        }
         /// <summary>
         /// Passes the app ID to the native library. A true result means the library has asked for
         /// the process to be relaunched through the platform client, so the caller should exit

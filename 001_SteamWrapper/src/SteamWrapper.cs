@@ -51,39 +51,39 @@ namespace SteamWrapper
 		/// Native registration objects. They stay null until they are registered and are released
 		/// only in Shutdown.
 		/// </summary>
-		private static unsafe av* mP2PSessionRequest;
+		private static unsafe P2PSessionRequestCallback* mP2PSessionRequest;
 
-		private static unsafe aw* mP2PSessionConnectFail;
+		private static unsafe P2PSessionConnectFailCallback* mP2PSessionConnectFail;
 
-		private static unsafe ax* mSocketStatusCallback;
+		private static unsafe SocketStatusCallbackCallback* mSocketStatusCallback;
 
-		private static unsafe ay* mSteamServersConnected;
+		private static unsafe SteamServersConnectedCallback* mSteamServersConnected;
 
-		private static unsafe az* mSteamServerConnectFailure;
+		private static unsafe SteamServerConnectFailureCallback* mSteamServerConnectFailure;
 
-		private static unsafe ba* mSteamServersDisconnected;
+		private static unsafe SteamServersDisconnectedCallback* mSteamServersDisconnected;
 
-		private static unsafe bb* mClientGameServerDeny;
+		private static unsafe ClientGameServerDenyCallback* mClientGameServerDeny;
 
-		private static unsafe bc* mIPCFailure;
+		private static unsafe IPCFailureCallback* mIPCFailure;
 
-		private static unsafe bd* mValidateAuthTicketResponse;
+		private static unsafe ValidateAuthTicketResponseCallback* mValidateAuthTicketResponse;
 
-		private static unsafe be* mGSClientApprove;
+		private static unsafe GSClientApproveCallback* mGSClientApprove;
 
-		private static unsafe bf* mGSClientDeny;
+		private static unsafe GSClientDenyCallback* mGSClientDeny;
 
-		private static unsafe bg* mGSClientKick;
+		private static unsafe GSClientKickCallback* mGSClientKick;
 
-		private static unsafe bh* mGSClientAchievementStatus;
+		private static unsafe GSClientAchievementStatusCallback* mGSClientAchievementStatus;
 
-		private static unsafe bi* mGSPolicyResponse;
+		private static unsafe GSPolicyResponseCallback* mGSPolicyResponse;
 
-		private static unsafe bj* mGSGameplayStats;
+		private static unsafe GSGameplayStatsCallback* mGSGameplayStats;
 
-		private static unsafe bk* mGSClientGroupStatus;
+		private static unsafe GSClientGroupStatusCallback* mGSClientGroupStatus;
 
-		private static unsafe bl* mGSReputation;
+		private static unsafe GSReputationCallback* mGSReputation;
 
 		/// <summary>
 		/// These delegate fields must stay alive as long as their native registration exists. If
@@ -504,6 +504,55 @@ namespace SteamWrapper
 		}
 
 		/// <summary>
+		/// Starts the native game server, then creates the native registration of every
+		/// notification on this class, each calling back into its On* method through the delegate
+		/// kept in its mOn* field. Returns false, creating nothing, if the game server does not
+		/// start.
+		/// </summary>
+		public unsafe static bool Init()
+		{
+			if (!Module1.SteamGameServer_Init())
+			{
+				return false;
+			}
+			mOnP2PSessionRequest = new D_P2PSessionRequest_t(OnP2PSessionRequest);
+			mP2PSessionRequest = Module1.CreateP2PSessionRequestCallback(Marshal.GetFunctionPointerForDelegate(mOnP2PSessionRequest), true);
+			mOnP2PSessionConnectFail = new D_P2PSessionConnectFail_t(OnP2PSessionConnectFail);
+			mP2PSessionConnectFail = Module1.CreateP2PSessionConnectFailCallback(Marshal.GetFunctionPointerForDelegate(mOnP2PSessionConnectFail), true);
+			mOnSocketStatusCallback = new D_SocketStatusCallback_t(OnSocketStatusCallback);
+			mSocketStatusCallback = Module1.CreateSocketStatusCallbackCallback(Marshal.GetFunctionPointerForDelegate(mOnSocketStatusCallback), true);
+			mOnSteamServersConnected = new D_SteamServersConnected_t(OnSteamServersConnected);
+			mSteamServersConnected = Module1.CreateSteamServersConnectedCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServersConnected), true);
+			mOnSteamServerConnectFailure = new D_SteamServerConnectFailure_t(OnSteamServerConnectFailure);
+			mSteamServerConnectFailure = Module1.CreateSteamServerConnectFailureCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServerConnectFailure), true);
+			mOnSteamServersDisconnected = new D_SteamServersDisconnected_t(OnSteamServersDisconnected);
+			mSteamServersDisconnected = Module1.CreateSteamServersDisconnectedCallback(Marshal.GetFunctionPointerForDelegate(mOnSteamServersDisconnected), true);
+			mOnClientGameServerDeny = new D_ClientGameServerDeny_t(OnClientGameServerDeny);
+			mClientGameServerDeny = Module1.CreateClientGameServerDenyCallback(Marshal.GetFunctionPointerForDelegate(mOnClientGameServerDeny), true);
+			mOnIPCFailure = new D_IPCFailure_t(OnIPCFailure);
+			mIPCFailure = Module1.CreateIPCFailureCallback(Marshal.GetFunctionPointerForDelegate(mOnIPCFailure), true);
+			mOnValidateAuthTicketResponse = new D_ValidateAuthTicketResponse_t(OnValidateAuthTicketResponse);
+			mValidateAuthTicketResponse = Module1.CreateValidateAuthTicketResponseCallback(Marshal.GetFunctionPointerForDelegate(mOnValidateAuthTicketResponse), true);
+			mOnGSClientApprove = new D_GSClientApprove_t(OnGSClientApprove);
+			mGSClientApprove = Module1.CreateGSClientApproveCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientApprove), true);
+			mOnGSClientDeny = new D_GSClientDeny_t(OnGSClientDeny);
+			mGSClientDeny = Module1.CreateGSClientDenyCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientDeny), true);
+			mOnGSClientKick = new D_GSClientKick_t(OnGSClientKick);
+			mGSClientKick = Module1.CreateGSClientKickCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientKick), true);
+			mOnGSClientAchievementStatus = new D_GSClientAchievementStatus_t(OnGSClientAchievementStatus);
+			mGSClientAchievementStatus = Module1.CreateGSClientAchievementStatusCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientAchievementStatus), true);
+			mOnGSPolicyResponse = new D_GSPolicyResponse_t(OnGSPolicyResponse);
+			mGSPolicyResponse = Module1.CreateGSPolicyResponseCallback(Marshal.GetFunctionPointerForDelegate(mOnGSPolicyResponse), true);
+			mOnGSGameplayStats = new D_GSGameplayStats_t(OnGSGameplayStats);
+			mGSGameplayStats = Module1.CreateGSGameplayStatsCallback(Marshal.GetFunctionPointerForDelegate(mOnGSGameplayStats), true);
+			mOnGSClientGroupStatus = new D_GSClientGroupStatus_t(OnGSClientGroupStatus);
+			mGSClientGroupStatus = Module1.CreateGSClientGroupStatusCallback(Marshal.GetFunctionPointerForDelegate(mOnGSClientGroupStatus), true);
+			mOnGSReputation = new D_GSReputation_t(OnGSReputation);
+			mGSReputation = Module1.CreateGSReputationCallback(Marshal.GetFunctionPointerForDelegate(mOnGSReputation), true);
+			return true;
+		}
+
+		/// <summary>
 		/// The native game server is shut down first so that no callback can arrive once the
 		/// registrations are released below.
 		/// </summary>
@@ -513,92 +562,92 @@ namespace SteamWrapper
 			// The registrations are released in the reverse order of the field declarations,
 			// ending with P2PSessionRequest. Each one is checked for null, so a registration that
 			// was never made is skipped.
-			bl* ptr = mGSReputation;
+			GSReputationCallback* ptr = mGSReputation;
 			if (ptr != null)
 			{
 				// The second argument of 1 matches the call used to release every other
 				// registration in this file.
-				_ = Module1.abj(ptr, 1u);
+				_ = Module1.DeleteGSReputationCallback(ptr, 1u);
 			}
-			bk* ptr2 = mGSClientGroupStatus;
+			GSClientGroupStatusCallback* ptr2 = mGSClientGroupStatus;
 			if (ptr2 != null)
 			{
-				_ = Module1.abi(ptr2, 1u);
+				_ = Module1.DeleteGSClientGroupStatusCallback(ptr2, 1u);
 			}
-			bj* ptr3 = mGSGameplayStats;
+			GSGameplayStatsCallback* ptr3 = mGSGameplayStats;
 			if (ptr3 != null)
 			{
-				_ = Module1.abh(ptr3, 1u);
+				_ = Module1.DeleteGSGameplayStatsCallback(ptr3, 1u);
 			}
-			bi* ptr4 = mGSPolicyResponse;
+			GSPolicyResponseCallback* ptr4 = mGSPolicyResponse;
 			if (ptr4 != null)
 			{
-				_ = Module1.abg(ptr4, 1u);
+				_ = Module1.DeleteGSPolicyResponseCallback(ptr4, 1u);
 			}
-			bh* ptr5 = mGSClientAchievementStatus;
+			GSClientAchievementStatusCallback* ptr5 = mGSClientAchievementStatus;
 			if (ptr5 != null)
 			{
-				_ = Module1.abf(ptr5, 1u);
+				_ = Module1.DeleteGSClientAchievementStatusCallback(ptr5, 1u);
 			}
-			bg* ptr6 = mGSClientKick;
+			GSClientKickCallback* ptr6 = mGSClientKick;
 			if (ptr6 != null)
 			{
-				_ = Module1.abe(ptr6, 1u);
+				_ = Module1.DeleteGSClientKickCallback(ptr6, 1u);
 			}
-			bf* ptr7 = mGSClientDeny;
+			GSClientDenyCallback* ptr7 = mGSClientDeny;
 			if (ptr7 != null)
 			{
-				_ = Module1.abd(ptr7, 1u);
+				_ = Module1.DeleteGSClientDenyCallback(ptr7, 1u);
 			}
-			be* ptr8 = mGSClientApprove;
+			GSClientApproveCallback* ptr8 = mGSClientApprove;
 			if (ptr8 != null)
 			{
-				_ = Module1.abc(ptr8, 1u);
+				_ = Module1.DeleteGSClientApproveCallback(ptr8, 1u);
 			}
-			bd* ptr9 = mValidateAuthTicketResponse;
+			ValidateAuthTicketResponseCallback* ptr9 = mValidateAuthTicketResponse;
 			if (ptr9 != null)
 			{
-				_ = Module1.abb(ptr9, 1u);
+				_ = Module1.DeleteValidateAuthTicketResponseCallback(ptr9, 1u);
 			}
-			bc* ptr10 = mIPCFailure;
+			IPCFailureCallback* ptr10 = mIPCFailure;
 			if (ptr10 != null)
 			{
-				_ = Module1.aba(ptr10, 1u);
+				_ = Module1.DeleteIPCFailureCallback(ptr10, 1u);
 			}
-			bb* ptr11 = mClientGameServerDeny;
+			ClientGameServerDenyCallback* ptr11 = mClientGameServerDeny;
 			if (ptr11 != null)
 			{
-				_ = Module1.aaz(ptr11, 1u);
+				_ = Module1.DeleteClientGameServerDenyCallback(ptr11, 1u);
 			}
-			ba* ptr12 = mSteamServersDisconnected;
+			SteamServersDisconnectedCallback* ptr12 = mSteamServersDisconnected;
 			if (ptr12 != null)
 			{
-				_ = Module1.aay(ptr12, 1u);
+				_ = Module1.DeleteSteamServersDisconnectedCallback(ptr12, 1u);
 			}
-			az* ptr13 = mSteamServerConnectFailure;
+			SteamServerConnectFailureCallback* ptr13 = mSteamServerConnectFailure;
 			if (ptr13 != null)
 			{
-				_ = Module1.aax(ptr13, 1u);
+				_ = Module1.DeleteSteamServerConnectFailureCallback(ptr13, 1u);
 			}
-			ay* ptr14 = mSteamServersConnected;
+			SteamServersConnectedCallback* ptr14 = mSteamServersConnected;
 			if (ptr14 != null)
 			{
-				_ = Module1.aaw(ptr14, 1u);
+				_ = Module1.DeleteSteamServersConnectedCallback(ptr14, 1u);
 			}
-			ax* ptr15 = mSocketStatusCallback;
+			SocketStatusCallbackCallback* ptr15 = mSocketStatusCallback;
 			if (ptr15 != null)
 			{
-				_ = Module1.aav(ptr15, 1u);
+				_ = Module1.DeleteSocketStatusCallbackCallback(ptr15, 1u);
 			}
-			aw* ptr16 = mP2PSessionConnectFail;
+			P2PSessionConnectFailCallback* ptr16 = mP2PSessionConnectFail;
 			if (ptr16 != null)
 			{
-				_ = Module1.aau(ptr16, 1u);
+				_ = Module1.DeleteP2PSessionConnectFailCallback(ptr16, 1u);
 			}
-			av* ptr17 = mP2PSessionRequest;
+			P2PSessionRequestCallback* ptr17 = mP2PSessionRequest;
 			if (ptr17 != null)
 			{
-				_ = Module1.aat(ptr17, 1u);
+				_ = Module1.DeleteP2PSessionRequestCallback(ptr17, 1u);
 			}
 		}
 
@@ -769,7 +818,7 @@ namespace SteamWrapper
 
 		private Action<LobbyMatchList> mCallback;
 
-		private unsafe dl* mNativeCallback;
+		private unsafe LobbyMatchList_t.Native* mNativeCallback;
 
 		/// <summary>
 		/// mCallback runs before the instance is removed, so if the callback throws, the instance
@@ -794,20 +843,20 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void FreeOnFinalize()
 		{
-			dl* ptr = mNativeCallback;
+			LobbyMatchList_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahj(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			dl* ptr = mNativeCallback;
+			LobbyMatchList_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahj(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
@@ -849,7 +898,7 @@ namespace SteamWrapper
 
 		private Action<LobbyCreated> mCallback;
 
-		private unsafe dm* mNativeCallback;
+		private unsafe LobbyCreated_t.Native* mNativeCallback;
 
 		/// <summary>
 		/// The callback runs before removal; the list is nulled when it empties, so it must be
@@ -868,20 +917,20 @@ namespace SteamWrapper
 
 		private unsafe void FreeOnFinalize()
 		{
-			dm* ptr = mNativeCallback;
+			LobbyCreated_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahk(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			dm* ptr = mNativeCallback;
+			LobbyCreated_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahk(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
@@ -915,7 +964,7 @@ namespace SteamWrapper
 
 		private Action<LobbyEnter> mCallback;
 
-		private unsafe dn* mNativeCallback;
+		private unsafe LobbyEnter_t.Native* mNativeCallback;
 
 		/// <summary>
 		/// The callback runs before removal; the list is nulled when it empties, so it must be
@@ -934,20 +983,20 @@ namespace SteamWrapper
 
 		private unsafe void FreeOnFinalize()
 		{
-			dn* ptr = mNativeCallback;
+			LobbyEnter_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahl(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			dn* ptr = mNativeCallback;
+			LobbyEnter_t.Native* ptr = mNativeCallback;
 			if (ptr != null)
 			{
-				_ = Module1.ahl(ptr, 1u);
+				_ = Module1.delete(ptr, 1u);
 			}
 			mNativeCallback = null;
 		}
