@@ -1,11 +1,8 @@
-using XNAnimation.Controllers;
 using Microsoft.Xna.Framework.Graphics;
 using Magicka.Graphics;
 using Magicka.GameLogic.Entities;
-using XNAnimation;
 using PolygonHead;
 using Microsoft.Xna.Framework;
-using Content = Magicka.Localization.Content;
 
 namespace Magicka
 {

@@ -1,6 +1,5 @@
 using Magicka.GameLogic.Entities;
 using Microsoft.Xna.Framework;
-using Magicka.Levels.Triggers;
 
 namespace Magicka.GameLogic
 {

@@ -10,8 +10,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using PolygonHead;
-using PolygonHead.TextEffect;
-using XNAnimation;
 #endregion
 
 

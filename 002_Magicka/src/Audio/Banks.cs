@@ -1,0 +1,8 @@
+namespace Magicka.Audio
+{
+    /// <summary>The sound banks cues are played from.</summary>
+    public enum Banks
+    {
+        UI
+    }
+}

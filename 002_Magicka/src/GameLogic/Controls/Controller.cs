@@ -1,0 +1,7 @@
+namespace Magicka.GameLogic.Controls
+{
+    /// <summary>A device a player steers with.</summary>
+    abstract class Controller
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Magicka.GameLogic.Controls
+{
+    /// <summary>The keyboard and mouse.</summary>
+    class KeyboardMouseController : Controller
+    {
+    }
+}

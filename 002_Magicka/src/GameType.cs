@@ -1,0 +1,9 @@
+namespace Magicka
+{
+    public enum GameType
+    {
+        Campaign,
+        Challenge,
+        Versus
+    }
+}

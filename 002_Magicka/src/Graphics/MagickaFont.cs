@@ -1,0 +1,11 @@
+namespace Magicka.Graphics
+{
+    public enum MagickaFont
+    {
+        MenuTitle,
+        MenuOption,
+        Maiandra14,
+        Maiandra16,
+        Maiandra20
+    }
+}

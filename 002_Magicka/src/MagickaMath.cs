@@ -1,0 +1,9 @@
+using System;
+
+namespace Magicka
+{
+    static class MagickaMath
+    {
+        public static readonly Random Random = new Random();
+    }
+}

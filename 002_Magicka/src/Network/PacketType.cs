@@ -1,0 +1,7 @@
+namespace Magicka.Network
+{
+    public enum PacketType : byte
+    {
+        LevelList
+    }
+}
