@@ -97,7 +97,7 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
             
             mMenuOptions = new List<MenuTextItem>();
             // Shows the first versus level until one is picked; mLevel starts at 0 to match.
-            AddMenuOptions(LevelManager.Instance.Versus[0].Name);
+            AddMenuOptions(LevelManager.Instance.Versus[0].Name.GetHashCodeCustom());
             AddMenuOptions(MODE_HASHES[(int)GlobalSettings.Instance.VersusMode]);
             AddMenuOptions(GlobalSettings.Instance.VersusTimeLimit.ToString());
             AddMenuOptions(GlobalSettings.Instance.VersusScoreLimit.ToString());
@@ -163,8 +163,7 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
             mLevel = iLevel;
             mCustomLevel = iCustom;
 
-            // The level name is used as a localisation key, unlike the raw name shown when the
-            // page is built.
+            // The level name is a localisation key, as when the page is built.
             mMenuOptions[0].SetText(LanguageManager.Instance.GetString(LevelManager.Instance.Versus[iLevel].Name.GetHashCodeCustom()));
         }
 
