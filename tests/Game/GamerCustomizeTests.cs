@@ -30,8 +30,7 @@ namespace Tests.Game
         public void Dispose()
         {
             mBox.Complete -= OnComplete;
-            foreach (string tag in new[] { "Merlin", "Merin", "MERLI", "wizard", "Wizard0", "Edith", "Editha", "Morgana", "Hover" })
-                Profile.Instance.Remove(tag);
+            Profile.Instance.Gamers.Clear();
         }
 
         private void OnComplete(Controller iSender, Gamer iGamer)
@@ -230,6 +229,18 @@ namespace Tests.Game
             Assert.Equal("Type a name.", ShownError());
             AcceptNameAndOk(0);
             Assert.Equal("Wizard0", mCompleted.GamerTag);
+        }
+
+        [Fact]
+        public void EditedNameEmptiedTakesTheWizardNameShown()
+        {
+            Gamer gamer = AddGamer("Edith", "elder", 1);
+            mBox.Show(false, gamer);
+            mBox.OnSelect(mController);
+            Type("\b\b\b\b\b");
+            AcceptNameAndOk(0);
+            Assert.Equal("Wizard", gamer.GamerTag);
+            Assert.Same(gamer, Profile.Instance.Gamers["Wizard"]);
         }
 
         [Fact]

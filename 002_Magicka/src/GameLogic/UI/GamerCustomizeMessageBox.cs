@@ -574,6 +574,7 @@ namespace Magicka.GameLogic.UI
                             }
                         }
                     } while (matched);
+                    mString.Append(name);
                 }
                 else
                 {
