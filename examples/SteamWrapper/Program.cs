@@ -35,12 +35,13 @@ namespace SteamWrapperExample
             foreach (SteamClient.AppUsageEvent e in SteamClient.AppUsageEvents)
                 Console.WriteLine("The client received usage event {0} for game {1}: \"{2}\"", e.Event, e.GameID, e.ExtraInfo);
 
+            int beforeShutdown = dlcNotifications;
             SteamGameServer.Shutdown();
             SteamAPI.Shutdown();
 
             SteamClient.Queue(new DlcInstalled_t { AppID = 99999 });
             SteamAPI.RunCallbacks();
-            Console.WriteLine("DlcInstalled notifications received in all: {0} (none after shutdown)", dlcNotifications);
+            Console.WriteLine("DlcInstalled notifications that arrived after shutdown: {0}", dlcNotifications - beforeShutdown);
         }
     }
 }
