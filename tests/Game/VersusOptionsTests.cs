@@ -124,6 +124,10 @@ namespace Tests.Game
         [Fact]
         public void LimitsClampAtNoLimitAndAtTheirCaps()
         {
+            string[] noLimits = Values(NewPage(VersusMode.Deathmatch, 0, 0));
+            Assert.Equal("∞", noLimits[2]);
+            Assert.Equal("∞", noLimits[3]);
+
             SubMenuVersusOptions page = NewPage(VersusMode.Deathmatch, 1, 3);
             MoveTo(page, 2);
             page.ControllerLeft(GameHelpers.Menu);

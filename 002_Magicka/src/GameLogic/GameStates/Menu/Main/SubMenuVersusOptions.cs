@@ -99,8 +99,8 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
             // Shows the first versus level until one is picked; mLevel starts at 0 to match.
             AddMenuOptions(LevelManager.Instance.Versus[0].Name.GetHashCodeCustom());
             AddMenuOptions(MODE_HASHES[(int)GlobalSettings.Instance.VersusMode]);
-            AddMenuOptions(GlobalSettings.Instance.VersusTimeLimit.ToString());
-            AddMenuOptions(GlobalSettings.Instance.VersusScoreLimit.ToString());
+            AddMenuOptions(GlobalSettings.Instance.VersusTimeLimit == 0 ? "∞" : GlobalSettings.Instance.VersusTimeLimit.ToString());
+            AddMenuOptions(GlobalSettings.Instance.VersusScoreLimit == 0 ? "∞" : GlobalSettings.Instance.VersusScoreLimit.ToString());
             if (GlobalSettings.Instance.BalancedTeams)
                 AddMenuOptions("#menu_opt_alt_01".GetHashCodeCustom());
             else
