@@ -1,4 +1,5 @@
 using System;
+using Magicka.DRM;
 using Magicka.GameLogic.GameStates;
 using Microsoft.Xna.Framework;
 using PolygonHead;
@@ -35,6 +36,7 @@ namespace Magicka
         {
             base.Initialize();
             SteamAPI.Init();
+            HackHelper.Initialize();
             mCurrentState = IntroState.Instance;
             mCurrentState.OnEnter();
         }

@@ -150,21 +150,13 @@ namespace Tests.Game
         }
 
         [Fact]
-        public void DlcAvatarIsOfferedOnlyOnceTheInstalledDlcWasPumped()
+        public void DlcReportedAfterTheGameStartsIsLicensedAndOfferedFromTheFirstCheck()
         {
-            Profile.PlayableAvatar acolyte = Profile.Instance.Avatars["acolyte"];
-            Assert.Equal(HackHelper.License.No, HackHelper.CheckLicense(acolyte));
-            // Right of the last avatar wraps to the DLC avatar, which is skipped.
-            mBox.Show(false, "acolyte");
-            AcceptNameAndOk(1);
-            Assert.Equal("apprentice", mCompleted.Avatar.Name);
-            Profile.Instance.Remove(mCompleted.GamerTag);
-
             Magicka.Game game = new Magicka.Game();
             game.Tick();
             try
             {
-                SteamClient.Queue(new DlcInstalled_t { AppID = acolyte.Dlc });
+                SteamClient.Queue(new DlcInstalled_t { AppID = Profile.Instance.Avatars["acolyte"].Dlc });
                 game.Tick();
             }
             finally
@@ -172,9 +164,10 @@ namespace Tests.Game
                 game.Exit();
             }
 
-            Assert.Equal(HackHelper.License.Yes, HackHelper.CheckLicense(acolyte));
-            mBox.Show(false, "wizard");
-            AcceptNameAndOk(1);
+            Assert.Equal(HackHelper.License.Yes, HackHelper.CheckLicense(Profile.Instance.Avatars["acolyte"]));
+            Assert.Equal(HackHelper.License.No, HackHelper.CheckLicense(Profile.Instance.Avatars["fire_mage"]));
+            mBox.Show(false, "acolyte");
+            AcceptNameAndOk(0);
             Assert.Equal("acolyte", mCompleted.Avatar.Name);
         }
 

@@ -28,6 +28,11 @@ namespace Tests.Game
             return GameHelpers.Field<List<MenuTextItem>>(iPage, "mMenuOptions").Select(o => o.Name).ToArray();
         }
 
+        private static bool[] Highlighted(SubMenuVersusOptions iPage)
+        {
+            return GameHelpers.Field<List<MenuItem>>(iPage, "mMenuItems").Select(i => i.Selected).ToArray();
+        }
+
         private static void MoveTo(SubMenuVersusOptions iPage, int iRow)
         {
             iPage.OnEnter();
@@ -45,6 +50,8 @@ namespace Tests.Game
             Tome.Instance.PushMenu(below, 1);
             Tome.Instance.PushMenu(page, 1);
             Assert.Equal(new[] { "Courtyard", "Deathmatch", "10", "20", "On" }, Values(page));
+            bool[] levelHighlighted = { true, false, false, false, false, false, false };
+            Assert.Equal(levelHighlighted, Highlighted(page));
             try
             {
                 page.ControllerDown(c);
@@ -68,6 +75,11 @@ namespace Tests.Game
                 Assert.Equal(9, read.VersusTimeLimit);
                 Assert.Equal(25, read.VersusScoreLimit);
                 Assert.False(read.BalancedTeams);
+
+                // Entered again, the page highlights the level row it acts on, not the back it was left by.
+                Tome.Instance.PushMenu(page, 1);
+                Assert.Equal(levelHighlighted, Highlighted(page));
+                Tome.Instance.PopMenu();
             }
             finally
             {

@@ -19,8 +19,13 @@ namespace Magicka.DRM
 
         private static readonly HashSet<uint> sInstalledDlcs = new HashSet<uint>();
 
-        static HackHelper()
+        /// <summary>
+        /// Hears every DLC that the platform reports from now on, once however often it is called; the
+        /// game calls it when it starts the wrapper.
+        /// </summary>
+        public static void Initialize()
         {
+            SteamAPI.DlcInstalled -= OnDlcInstalled;
             SteamAPI.DlcInstalled += OnDlcInstalled;
         }
 

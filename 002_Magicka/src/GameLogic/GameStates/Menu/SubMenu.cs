@@ -71,6 +71,12 @@ namespace Magicka.GameLogic.GameStates.Menu
                 mMenuItems[i].Selected = i == mSelectedPosition;
         }
 
+        /// <summary>Highlights the selected row, and only it; the tome calls it once the page is entered.</summary>
+        internal void HighlightSelected()
+        {
+            Select(mSelectedPosition);
+        }
+
         public virtual void ControllerA(Controller iSender)
         {
         }

@@ -37,13 +37,15 @@ namespace Magicka.GameLogic.GameStates.Menu
         }
 
         /// <summary>
-        /// Turns to iMenu, which becomes the current page. iPages is how many pages the turn
-        /// flips, for the page animation, which the renderer draws.
+        /// Turns to iMenu, which becomes the current page, entered with its selected row
+        /// highlighted. iPages is how many pages the turn flips, for the page animation, which the
+        /// renderer draws.
         /// </summary>
         public void PushMenu(SubMenu iMenu, int iPages)
         {
             mMenus.Push(iMenu);
             iMenu.OnEnter();
+            iMenu.HighlightSelected();
         }
 
         /// <summary>Leaves the current page for the one below it.</summary>
