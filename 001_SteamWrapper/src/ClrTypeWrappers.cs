@@ -40,8 +40,8 @@ namespace SteamWrapper
             [return: MarshalAs(UnmanagedType.U1)]
             get
             {
-                // Zero is the only invalid query value.
-                return this.mValue != 0;
+                // The platform's invalid query handle has all bits set; zero is a valid handle.
+                return this.mValue != -1;
             }
         }
     }

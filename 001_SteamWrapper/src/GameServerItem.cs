@@ -81,12 +81,16 @@ namespace SteamWrapper
         private static Dictionary<ulong, GameServerItem> sInstances = new Dictionary<ulong, GameServerItem>();
 
         /// <summary>
-        /// Returns the pooled entry for this server ID, refreshing it in place; entries sharing an
-        /// ID, such as a zero ID, share one object.
+        /// Returns the pooled entry for this server ID, refreshing it in place; a server with no ID
+        /// yet (zero) gets an object of its own.
         /// </summary>
         internal unsafe static GameServerItem GetInstance(gameserveritem_t* iBase)
         {
             GameServerItem lInstance = null;
+            if (GlobalFunctions.GetInternalValue((CSteamID*)((byte*)iBase + 364)) == 0)
+            {
+                return new GameServerItem(iBase);
+            }
             // Not synchronised; calls from several threads at once could corrupt the dictionary.
             if(!sInstances.TryGetValue(GlobalFunctions.GetInternalValue((CSteamID*)((byte*)iBase + 364)), out lInstance))
             {

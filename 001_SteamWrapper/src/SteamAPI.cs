@@ -960,6 +960,10 @@ namespace SteamWrapper
             {
                 Module1.DeleteDlcInstalledCallback(mDlcInstalled, 1u);
             }
+            if (mGamepadTextInputDismissed != null)
+            {
+                Module1.DeleteGamepadTextInputDismissedCallback(mGamepadTextInputDismissed, 1u);
+            }
         }
         /// <summary>
         /// Pumps pending native notifications. Every event in this class is raised from inside this

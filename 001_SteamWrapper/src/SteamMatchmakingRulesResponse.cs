@@ -38,17 +38,20 @@ public abstract class SteamMatchmakingRulesResponse : System.IDisposable
 	public abstract void RulesFailedToRespond();
 	public abstract void RulesRefreshComplete();
 	/// <summary>
-	/// Both branches delete the native object, so disposal from a finalizer path frees it as well.
+	/// Both branches delete the native object and clear the pointer, so disposal from a finalizer
+	/// path frees it as well and a second Dispose does not delete it again.
 	/// </summary>
 	protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a1)
 		{
 		if (a1)
 			{
 			Module1.delete(mBase);
+			mBase = null;
 			return;
 			}
 
 		Module1.delete(mBase);
+		mBase = null;
 		}
 	public void Dispose()
 		{

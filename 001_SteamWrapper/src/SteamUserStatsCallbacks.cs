@@ -13,9 +13,9 @@ namespace SteamWrapper
         {
             mGameID = (ulong)(*(long*)((byte*)iValue + 0));
             mResult = (Result)(*(int*)((byte*)iValue + 8));
-            // The user ID sits at 12, directly after the 4-byte result, with no 8-byte alignment
-            // gap.
-            SteamID lSteamIDUser = new SteamID(*(CSteamID*)((byte*)iValue + 12));
+            // The user ID sits at 16: the 4-byte result is followed by a gap that aligns the ID to 8
+            // bytes.
+            SteamID lSteamIDUser = new SteamID(*(CSteamID*)((byte*)iValue + 16));
             mSteamIDUser = lSteamIDUser;
         }
     }

@@ -1069,17 +1069,19 @@ namespace SteamWrapper
 		}
 
 		/// <summary>
-		/// mBase is not nulled after the delete, so a second Dispose would delete the same pointer
+		/// mBase is cleared after the delete, so a second Dispose does not delete the same pointer
 		/// again.
 		/// </summary>
 		private unsafe void FreeOnDispose()
 		{
 			Module1.delete(mBase);
+			mBase = null;
 		}
 
 		private unsafe void FreeOnFinalize()
 		{
 			Module1.delete(mBase);
+			mBase = null;
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)

@@ -154,4 +154,5 @@ public static unsafe partial class Module1
 	public static DlcInstalledCallback* CreateDlcInstalledCallback(IntPtr iFunc, bool iGameServer) { return SteamClient.Register<DlcInstalledCallback, DlcInstalled_t>(iFunc, iGameServer); }
 	public static void* DeleteDlcInstalledCallback(DlcInstalledCallback* iCallback, uint iFlags) { return delete(iCallback, iFlags); }
 	public static GamepadTextInputDismissedCallback* CreateGamepadTextInputDismissedCallback(IntPtr iFunc, bool iGameServer) { return SteamClient.Register<GamepadTextInputDismissedCallback, GamepadTextInputDismissed_t>(iFunc, iGameServer); }
+	public static void* DeleteGamepadTextInputDismissedCallback(GamepadTextInputDismissedCallback* iCallback, uint iFlags) { return delete(iCallback, iFlags); }
 }

@@ -192,7 +192,7 @@ public struct UserStatsReceived_t
 {
 	[FieldOffset(0)] public ulong GameID;
 	[FieldOffset(8)] public int Result;
-	[FieldOffset(12)] public CSteamID SteamIDUser;
+	[FieldOffset(16)] public CSteamID SteamIDUser;
 
 	/// <summary>The native call-result object that waits for one such answer.</summary>
 	public struct Native

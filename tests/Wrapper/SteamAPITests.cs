@@ -100,6 +100,16 @@ namespace Tests.Wrapper
         }
 
         [Fact]
+        public unsafe void StatsResultReadsTheUserAfterTheAlignmentGap()
+        {
+            UserStatsReceived_t native = new UserStatsReceived_t { GameID = 42, Result = 1, SteamIDUser = new CSteamID(76561197960265729) };
+            UserStatsReceived received = new UserStatsReceived(&native);
+            Assert.Equal(42ul, received.mGameID);
+            Assert.Equal((Result)1, received.mResult);
+            Assert.Equal(76561197960265729ul, received.mSteamIDUser.AsUInt64);
+        }
+
+        [Fact]
         public void NothingFiresAfterShutdownOrForAStatsNotification()
         {
             Assert.True(SteamAPI.Init());

@@ -122,8 +122,7 @@ namespace Magicka.Graphics
                     iPosition.Y = screenSize.Y - offset;
                     break;
                 case ButtonOffset.Left:
-                    // Left and Right both put X at the full screen width.
-                    iPosition.X = screenSize.X;
+                    iPosition.X = 0;
                     iPosition.Y = screenSize.Y * 0.5f;
                     break;
                 case ButtonOffset.Right:
@@ -197,8 +196,7 @@ namespace Magicka.Graphics
         public void ActivateButton(ButtonChar iKey, ButtonPosition? iPosition, string iText, bool iMirrored)
         {
             int index = (ushort)iKey - 800;
-            // A null iPosition never matches here, and the else branch reads iPosition.Value, so a
-            // null position throws InvalidOperationException.
+            // A null iPosition never matches here; the else branch then keeps the current position.
             if (iText == this.mActionButtons[index].Text && iMirrored == this.mActionButtons[index].Mirrored && iPosition.HasValue && iPosition.Value.Equals(this.mActionButtons[index].Position))
             {
                 this.mActionButtons[index].Active = true;
@@ -209,7 +207,7 @@ namespace Magicka.Graphics
                 this.mActionButtons[index].Active = true;
                 this.mActionButtons[index].CrossOver = true;
                 this.mActionButtons[index].NewText = iText;
-                this.mActionButtons[index].NewPosition = iPosition.Value;
+                this.mActionButtons[index].NewPosition = iPosition ?? this.mActionButtons[index].Position;
                 this.mActionButtons[index].NewMirrored = iMirrored;
             }
         }
@@ -370,7 +368,7 @@ namespace Magicka.Graphics
                         Vector2 pos; ActionButtonNotifier.ButtonPositionToVector2(this.mOwner.mActionButtons[i].Position, out pos);
                         // A mirrored hint flips X through a negative scale and shifts by 34 px to
                         // keep the background under the glyph. The flip reverses triangle winding,
-                        // hence the cull mode set just below.
+                        // so the cull mode set just below is reversed for it too.
                         if (this.mOwner.mActionButtons[i].Mirrored)
                         {
                             this.mEffect.Scale = new Vector2(-1.0f, 1.0f);
@@ -384,7 +382,7 @@ namespace Magicka.Graphics
                         this.mEffect.Width = this.mOwner.mActionButtons[i].Width;
                         this.mEffect.Position = pos;
                         
-                        this.mEffect.GraphicsDevice.RenderState.CullMode = CullMode.CullClockwiseFace;
+                        this.mEffect.GraphicsDevice.RenderState.CullMode = this.mOwner.mActionButtons[i].Mirrored ? CullMode.CullCounterClockwiseFace : CullMode.CullClockwiseFace;
                         this.mEffect.CommitChanges();
                         this.mEffect.GraphicsDevice.DrawPrimitives(PrimitiveType.TriangleStrip, 0, 6);
                     }

@@ -694,7 +694,7 @@ namespace Magicka.Levels
                         else
                         {
                             // Every slot is checked in index order, so if several reach the limit
-                            // on the same frame, EndGame runs for each of them.
+                            // on the same frame, the first of them wins and EndGame runs once.
                             if (mScoreLimit > 0)
                             {
                                 for (int i = 0; i < mPlayers.Length; i++)
@@ -702,6 +702,7 @@ namespace Magicka.Levels
                                     if (mPlayers[i].Score >= mScoreLimit)
                                     {
                                         EndGame(players[i].Avatar.Faction);
+                                        break;
                                     }
                                 }
                             }

@@ -306,8 +306,12 @@ namespace Magicka.WebTools
 
         void AddPostData(MagickaInfo message)
             {
-            // Callers must run Initialize first. Before that the list is null.
-            mPostData.Add(message);
+            // Callers must run Initialize first. Before that the list is null. The list is locked
+            // as FlushThread locks it, so a message is never added while a body is being built.
+            lock (this.mPostData)
+                {
+                mPostData.Add(message);
+                }
             }
 
         void Flush()
@@ -334,8 +338,10 @@ namespace Magicka.WebTools
             System.IO.StreamReader strRdr = null;
             try
                 {
-                // The queue is locked only while the body is built. Other threads may add to it at
-                // the same time, and it is locked on the list object itself.
+                // The queue is locked while the body is built and its messages are taken out of it,
+                // so each message gets one send attempt, whether or not the post succeeds: a flush
+                // running at the same time does not send it again, and a message added during the
+                // post waits for the next flush. It is locked on the list object itself.
                 lock (this.mPostData)
                     {
                     foreach (MagickaInfo m in this.mPostData)
@@ -352,9 +358,11 @@ namespace Magicka.WebTools
                             postData = String.Format("{0}\n{1},", postData, m.ToString());
                             }
                         }
+                    this.mPostData.Clear();
                     }
-                // A trailing newline closes the body. With no queued messages the body would be
-                // just "\n", but Flush never starts a thread for an empty queue.
+                // Another flush took the queued messages first, so there is nothing to post.
+                if (postData.Length == 0) { return; }
+                // A trailing newline closes the body.
                 postData = String.Format("{0}\n", postData);
 
                 WebRequest req = WebRequest.Create(PARADOX_URI);
@@ -389,9 +397,6 @@ namespace Magicka.WebTools
                 if (strRdr != null) { strRdr.Close(); }
                 if (resStream != null) { resStream.Close(); }
                 if (response != null) { response.Close(); }
-                // The queue is emptied whether or not the post succeeded, so a message gets one
-                // send attempt. Anything queued while this post was in flight is cleared too.
-                if (mPostData != null) { mPostData.Clear(); }
                 }
             }
     }

@@ -340,11 +340,11 @@ namespace Magicka.GameLogic.UI
 
         /// <summary>
         /// The dialog closes and reports a null gamer only if the Profile actually removed the
-        /// name.
+        /// stored name of the gamer being edited.
         /// </summary>
         void DeleteGamer()
         {
-            bool success = Profile.Instance.Remove(mName.Name);
+            bool success = Profile.Instance.Remove(mEditingGamer.GamerTag);
             if (success)
             {
                 if (Complete != null)
