@@ -9,11 +9,7 @@ namespace SteamWrapper {
     /// sInstances until its answer arrives.
     /// </summary>
     unsafe internal class UserStatsReceivedCallResult  :  IDisposable {
-        unsafe private delegate void D_Func(UserStatsReceived_t* p0);
-        static UserStatsReceivedCallResult() {
-            return;
-        }
-
+        unsafe private delegate void D_Func(UserStatsReceived_t* iParam);
         /// <summary>
         /// Shared by all pending instances of this class; set to null once the last pending
         /// instance has been answered.
@@ -29,10 +25,8 @@ namespace SteamWrapper {
         /// Runs once per result: wraps the native struct, calls the handler, then drops this
         /// instance from the pending list.
         /// </summary>
-        unsafe void Func(UserStatsReceived_t* param0) {
-            UserStatsReceived userStatsReceived1;
-            userStatsReceived1 = new UserStatsReceived(param0);
-            mCallback(userStatsReceived1);
+        unsafe void Func(UserStatsReceived_t* iParam) {
+            mCallback(new UserStatsReceived(iParam));
             // Removal comes after the handler, so an exception thrown by the handler leaves this
             // instance registered.
             sInstances.Remove(this);
@@ -71,11 +65,7 @@ public void Dispose() {
     /// in sInstances.
     /// </summary>
     unsafe internal class LeaderboardFindResultCallResult  :  IDisposable {
-        unsafe private delegate void D_Func(LeaderboardFindResult_t* p0);
-        static LeaderboardFindResultCallResult() {
-            return;
-        }
-
+        unsafe private delegate void D_Func(LeaderboardFindResult_t* iParam);
         static private List<LeaderboardFindResultCallResult> sInstances;
         D_Func mFuncCallback;
         Action<LeaderboardFindResult> mCallback;
@@ -84,10 +74,8 @@ public void Dispose() {
         /// Wraps the result, calls the handler, then unregisters; an exception from the handler
         /// skips the removal.
         /// </summary>
-        unsafe void Func(LeaderboardFindResult_t* param0) {
-            LeaderboardFindResult leaderboardFindResult1;
-            leaderboardFindResult1 = new LeaderboardFindResult(param0);
-            mCallback(leaderboardFindResult1);
+        unsafe void Func(LeaderboardFindResult_t* iParam) {
+            mCallback(new LeaderboardFindResult(iParam));
             sInstances.Remove(this);
 
             // The list is set to null when empty and has to be recreated before the next
@@ -124,11 +112,7 @@ public void Dispose() {
     /// in sInstances.
     /// </summary>
     unsafe internal class LeaderboardScoresDownloadedCallResult  :  IDisposable {
-        unsafe private delegate void D_Func(LeaderboardScoresDownloaded_t* p0);
-        static LeaderboardScoresDownloadedCallResult() {
-            return;
-        }
-
+        unsafe private delegate void D_Func(LeaderboardScoresDownloaded_t* iParam);
         static private List<LeaderboardScoresDownloadedCallResult> sInstances;
         D_Func mFuncCallback;
         Action<LeaderboardScoresDownloaded> mCallback;
@@ -137,10 +121,8 @@ public void Dispose() {
         /// Wraps the result, calls the handler, then unregisters; an exception from the handler
         /// skips the removal.
         /// </summary>
-        unsafe void Func(LeaderboardScoresDownloaded_t* param0) {
-            LeaderboardScoresDownloaded leaderboardScoresDownloaded1;
-            leaderboardScoresDownloaded1 = new LeaderboardScoresDownloaded(param0);
-            mCallback(leaderboardScoresDownloaded1);
+        unsafe void Func(LeaderboardScoresDownloaded_t* iParam) {
+            mCallback(new LeaderboardScoresDownloaded(iParam));
             sInstances.Remove(this);
 
             // The list is set to null when empty and has to be recreated before the next
@@ -177,11 +159,7 @@ public void Dispose() {
     /// sInstances.
     /// </summary>
     unsafe internal class LeaderboardScoreUploadedCallResult  :  IDisposable {
-        unsafe private delegate void D_Func(LeaderboardScoreUploaded_t* p0);
-        static LeaderboardScoreUploadedCallResult() {
-            return;
-        }
-
+        unsafe private delegate void D_Func(LeaderboardScoreUploaded_t* iParam);
         static private List<LeaderboardScoreUploadedCallResult> sInstances;
         D_Func mFuncCallback;
         Action<LeaderboardScoreUploaded> mCallback;
@@ -190,10 +168,8 @@ public void Dispose() {
         /// Wraps the result, calls the handler, then unregisters; an exception from the handler
         /// skips the removal.
         /// </summary>
-        unsafe void Func(LeaderboardScoreUploaded_t* param0) {
-            LeaderboardScoreUploaded leaderboardScoreUploaded1;
-            leaderboardScoreUploaded1 = new LeaderboardScoreUploaded(param0);
-            mCallback(leaderboardScoreUploaded1);
+        unsafe void Func(LeaderboardScoreUploaded_t* iParam) {
+            mCallback(new LeaderboardScoreUploaded(iParam));
             sInstances.Remove(this);
 
             // The list is set to null when empty and has to be recreated before the next
@@ -230,11 +206,7 @@ public void Dispose() {
     /// held in sInstances.
     /// </summary>
     unsafe internal class NumberOfCurrentPlayersCallResult  :  IDisposable {
-        unsafe private delegate void D_Func(NumberOfCurrentPlayers_t* p0);
-        static NumberOfCurrentPlayersCallResult() {
-            return;
-        }
-
+        unsafe private delegate void D_Func(NumberOfCurrentPlayers_t* iParam);
         static private List<NumberOfCurrentPlayersCallResult> sInstances;
         D_Func mFuncCallback;
         Action<NumberOfCurrentPlayers> mCallback;
@@ -243,10 +215,8 @@ public void Dispose() {
         /// Wraps the result, calls the handler, then unregisters; an exception from the handler
         /// skips the removal.
         /// </summary>
-        unsafe void Func(NumberOfCurrentPlayers_t* param0) {
-            NumberOfCurrentPlayers numberOfCurrentPlayers1;
-            numberOfCurrentPlayers1 = new NumberOfCurrentPlayers(param0);
-            mCallback(numberOfCurrentPlayers1);
+        unsafe void Func(NumberOfCurrentPlayers_t* iParam) {
+            mCallback(new NumberOfCurrentPlayers(iParam));
             sInstances.Remove(this);
 
             // The list is set to null when empty and has to be recreated before the next
