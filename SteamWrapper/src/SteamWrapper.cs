@@ -141,14 +141,12 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_P2PSessionRequest(P2PSessionRequest value0)
+		private static void raise_P2PSessionRequest(P2PSessionRequest iValue)
 		{
-			// The field is read once into a local, so a handler removed on another thread between
-			// the null check and Invoke cannot cause a NullReferenceException. With no
+			// The ?. reads the field once, so a handler removed on another thread between the null
+			// check and Invoke cannot cause a NullReferenceException. With no
 			// subscribers, the notification is simply dropped.
-			Action<P2PSessionRequest> obj = null;
-			obj = mP2PSessionRequestEvent;
-			obj?.Invoke(value0);
+			mP2PSessionRequestEvent?.Invoke(iValue);
 		}
 
 		public static event Action<P2PSessionConnectFail> P2PSessionConnectFail
@@ -166,11 +164,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
+		private static void raise_P2PSessionConnectFail(P2PSessionConnectFail iValue)
 		{
-			Action<P2PSessionConnectFail> obj = null;
-			obj = mP2PSessionConnectFailEvent;
-			obj?.Invoke(value0);
+			mP2PSessionConnectFailEvent?.Invoke(iValue);
 		}
 
 		public static event Action<SocketStatusCallback> SocketStatusCallback
@@ -188,11 +184,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_SocketStatusCallback(SocketStatusCallback value0)
+		private static void raise_SocketStatusCallback(SocketStatusCallback iValue)
 		{
-			Action<SocketStatusCallback> obj = null;
-			obj = mSocketStatusCallbackEvent;
-			obj?.Invoke(value0);
+			mSocketStatusCallbackEvent?.Invoke(iValue);
 		}
 
 		public static event Action<SteamServersConnected> SteamServersConnected
@@ -210,11 +204,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_SteamServersConnected(SteamServersConnected value0)
+		private static void raise_SteamServersConnected(SteamServersConnected iValue)
 		{
-			Action<SteamServersConnected> obj = null;
-			obj = mSteamServersConnectedEvent;
-			obj?.Invoke(value0);
+			mSteamServersConnectedEvent?.Invoke(iValue);
 		}
 
 		public static event Action<SteamServerConnectFailure> SteamServerConnectFailure
@@ -232,11 +224,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
+		private static void raise_SteamServerConnectFailure(SteamServerConnectFailure iValue)
 		{
-			Action<SteamServerConnectFailure> obj = null;
-			obj = mSteamServerConnectFailureEvent;
-			obj?.Invoke(value0);
+			mSteamServerConnectFailureEvent?.Invoke(iValue);
 		}
 
 		public static event Action<SteamServersDisconnected> SteamServersDisconnected
@@ -254,11 +244,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
+		private static void raise_SteamServersDisconnected(SteamServersDisconnected iValue)
 		{
-			Action<SteamServersDisconnected> obj = null;
-			obj = mSteamServersDisconnectedEvent;
-			obj?.Invoke(value0);
+			mSteamServersDisconnectedEvent?.Invoke(iValue);
 		}
 
 		public static event Action<ClientGameServerDeny> ClientGameServerDeny
@@ -276,11 +264,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
+		private static void raise_ClientGameServerDeny(ClientGameServerDeny iValue)
 		{
-			Action<ClientGameServerDeny> obj = null;
-			obj = mClientGameServerDenyEvent;
-			obj?.Invoke(value0);
+			mClientGameServerDenyEvent?.Invoke(iValue);
 		}
 
 		public static event Action<IPCFailure> IPCFailure
@@ -298,11 +284,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_IPCFailure(IPCFailure value0)
+		private static void raise_IPCFailure(IPCFailure iValue)
 		{
-			Action<IPCFailure> obj = null;
-			obj = mIPCFailureEvent;
-			obj?.Invoke(value0);
+			mIPCFailureEvent?.Invoke(iValue);
 		}
 
 		public static event Action<ValidateAuthTicketResponse> ValidateAuthTicketResponse
@@ -320,11 +304,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
+		private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse iValue)
 		{
-			Action<ValidateAuthTicketResponse> obj = null;
-			obj = mValidateAuthTicketResponseEvent;
-			obj?.Invoke(value0);
+			mValidateAuthTicketResponseEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSClientApprove> GSClientApprove
@@ -342,11 +324,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSClientApprove(GSClientApprove value0)
+		private static void raise_GSClientApprove(GSClientApprove iValue)
 		{
-			Action<GSClientApprove> obj = null;
-			obj = mGSClientApproveEvent;
-			obj?.Invoke(value0);
+			mGSClientApproveEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSClientDeny> GSClientDeny
@@ -364,11 +344,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSClientDeny(GSClientDeny value0)
+		private static void raise_GSClientDeny(GSClientDeny iValue)
 		{
-			Action<GSClientDeny> obj = null;
-			obj = mGSClientDenyEvent;
-			obj?.Invoke(value0);
+			mGSClientDenyEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSClientKick> GSClientKick
@@ -386,11 +364,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSClientKick(GSClientKick value0)
+		private static void raise_GSClientKick(GSClientKick iValue)
 		{
-			Action<GSClientKick> obj = null;
-			obj = mGSClientKickEvent;
-			obj?.Invoke(value0);
+			mGSClientKickEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSClientAchievementStatus> GSClientAchievementStatus
@@ -408,11 +384,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
+		private static void raise_GSClientAchievementStatus(GSClientAchievementStatus iValue)
 		{
-			Action<GSClientAchievementStatus> obj = null;
-			obj = mGSClientAchievementStatusEvent;
-			obj?.Invoke(value0);
+			mGSClientAchievementStatusEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSPolicyResponse> GSPolicyResponse
@@ -430,11 +404,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSPolicyResponse(GSPolicyResponse value0)
+		private static void raise_GSPolicyResponse(GSPolicyResponse iValue)
 		{
-			Action<GSPolicyResponse> obj = null;
-			obj = mGSPolicyResponseEvent;
-			obj?.Invoke(value0);
+			mGSPolicyResponseEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSGameplayStats> GSGameplayStats
@@ -452,11 +424,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSGameplayStats(GSGameplayStats value0)
+		private static void raise_GSGameplayStats(GSGameplayStats iValue)
 		{
-			Action<GSGameplayStats> obj = null;
-			obj = mGSGameplayStatsEvent;
-			obj?.Invoke(value0);
+			mGSGameplayStatsEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSClientGroupStatus> GSClientGroupStatus
@@ -474,11 +444,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
+		private static void raise_GSClientGroupStatus(GSClientGroupStatus iValue)
 		{
-			Action<GSClientGroupStatus> obj = null;
-			obj = mGSClientGroupStatusEvent;
-			obj?.Invoke(value0);
+			mGSClientGroupStatusEvent?.Invoke(iValue);
 		}
 
 		public static event Action<GSReputation> GSReputation
@@ -496,11 +464,9 @@ namespace SteamWrapper
 		}
 
 		[SpecialName]
-		private static void raise_GSReputation(GSReputation value0)
+		private static void raise_GSReputation(GSReputation iValue)
 		{
-			Action<GSReputation> obj = null;
-			obj = mGSReputationEvent;
-			obj?.Invoke(value0);
+			mGSReputationEvent?.Invoke(iValue);
 		}
 
 		/// <summary>
@@ -562,92 +528,75 @@ namespace SteamWrapper
 			// The registrations are released in the reverse order of the field declarations,
 			// ending with P2PSessionRequest. Each one is checked for null, so a registration that
 			// was never made is skipped.
-			GSReputationCallback* ptr = mGSReputation;
-			if (ptr != null)
+			if (mGSReputation != null)
 			{
 				// The second argument of 1 matches the call used to release every other
 				// registration in this file.
-				_ = Module1.DeleteGSReputationCallback(ptr, 1u);
+				Module1.DeleteGSReputationCallback(mGSReputation, 1u);
 			}
-			GSClientGroupStatusCallback* ptr2 = mGSClientGroupStatus;
-			if (ptr2 != null)
+			if (mGSClientGroupStatus != null)
 			{
-				_ = Module1.DeleteGSClientGroupStatusCallback(ptr2, 1u);
+				Module1.DeleteGSClientGroupStatusCallback(mGSClientGroupStatus, 1u);
 			}
-			GSGameplayStatsCallback* ptr3 = mGSGameplayStats;
-			if (ptr3 != null)
+			if (mGSGameplayStats != null)
 			{
-				_ = Module1.DeleteGSGameplayStatsCallback(ptr3, 1u);
+				Module1.DeleteGSGameplayStatsCallback(mGSGameplayStats, 1u);
 			}
-			GSPolicyResponseCallback* ptr4 = mGSPolicyResponse;
-			if (ptr4 != null)
+			if (mGSPolicyResponse != null)
 			{
-				_ = Module1.DeleteGSPolicyResponseCallback(ptr4, 1u);
+				Module1.DeleteGSPolicyResponseCallback(mGSPolicyResponse, 1u);
 			}
-			GSClientAchievementStatusCallback* ptr5 = mGSClientAchievementStatus;
-			if (ptr5 != null)
+			if (mGSClientAchievementStatus != null)
 			{
-				_ = Module1.DeleteGSClientAchievementStatusCallback(ptr5, 1u);
+				Module1.DeleteGSClientAchievementStatusCallback(mGSClientAchievementStatus, 1u);
 			}
-			GSClientKickCallback* ptr6 = mGSClientKick;
-			if (ptr6 != null)
+			if (mGSClientKick != null)
 			{
-				_ = Module1.DeleteGSClientKickCallback(ptr6, 1u);
+				Module1.DeleteGSClientKickCallback(mGSClientKick, 1u);
 			}
-			GSClientDenyCallback* ptr7 = mGSClientDeny;
-			if (ptr7 != null)
+			if (mGSClientDeny != null)
 			{
-				_ = Module1.DeleteGSClientDenyCallback(ptr7, 1u);
+				Module1.DeleteGSClientDenyCallback(mGSClientDeny, 1u);
 			}
-			GSClientApproveCallback* ptr8 = mGSClientApprove;
-			if (ptr8 != null)
+			if (mGSClientApprove != null)
 			{
-				_ = Module1.DeleteGSClientApproveCallback(ptr8, 1u);
+				Module1.DeleteGSClientApproveCallback(mGSClientApprove, 1u);
 			}
-			ValidateAuthTicketResponseCallback* ptr9 = mValidateAuthTicketResponse;
-			if (ptr9 != null)
+			if (mValidateAuthTicketResponse != null)
 			{
-				_ = Module1.DeleteValidateAuthTicketResponseCallback(ptr9, 1u);
+				Module1.DeleteValidateAuthTicketResponseCallback(mValidateAuthTicketResponse, 1u);
 			}
-			IPCFailureCallback* ptr10 = mIPCFailure;
-			if (ptr10 != null)
+			if (mIPCFailure != null)
 			{
-				_ = Module1.DeleteIPCFailureCallback(ptr10, 1u);
+				Module1.DeleteIPCFailureCallback(mIPCFailure, 1u);
 			}
-			ClientGameServerDenyCallback* ptr11 = mClientGameServerDeny;
-			if (ptr11 != null)
+			if (mClientGameServerDeny != null)
 			{
-				_ = Module1.DeleteClientGameServerDenyCallback(ptr11, 1u);
+				Module1.DeleteClientGameServerDenyCallback(mClientGameServerDeny, 1u);
 			}
-			SteamServersDisconnectedCallback* ptr12 = mSteamServersDisconnected;
-			if (ptr12 != null)
+			if (mSteamServersDisconnected != null)
 			{
-				_ = Module1.DeleteSteamServersDisconnectedCallback(ptr12, 1u);
+				Module1.DeleteSteamServersDisconnectedCallback(mSteamServersDisconnected, 1u);
 			}
-			SteamServerConnectFailureCallback* ptr13 = mSteamServerConnectFailure;
-			if (ptr13 != null)
+			if (mSteamServerConnectFailure != null)
 			{
-				_ = Module1.DeleteSteamServerConnectFailureCallback(ptr13, 1u);
+				Module1.DeleteSteamServerConnectFailureCallback(mSteamServerConnectFailure, 1u);
 			}
-			SteamServersConnectedCallback* ptr14 = mSteamServersConnected;
-			if (ptr14 != null)
+			if (mSteamServersConnected != null)
 			{
-				_ = Module1.DeleteSteamServersConnectedCallback(ptr14, 1u);
+				Module1.DeleteSteamServersConnectedCallback(mSteamServersConnected, 1u);
 			}
-			SocketStatusCallbackCallback* ptr15 = mSocketStatusCallback;
-			if (ptr15 != null)
+			if (mSocketStatusCallback != null)
 			{
-				_ = Module1.DeleteSocketStatusCallbackCallback(ptr15, 1u);
+				Module1.DeleteSocketStatusCallbackCallback(mSocketStatusCallback, 1u);
 			}
-			P2PSessionConnectFailCallback* ptr16 = mP2PSessionConnectFail;
-			if (ptr16 != null)
+			if (mP2PSessionConnectFail != null)
 			{
-				_ = Module1.DeleteP2PSessionConnectFailCallback(ptr16, 1u);
+				Module1.DeleteP2PSessionConnectFailCallback(mP2PSessionConnectFail, 1u);
 			}
-			P2PSessionRequestCallback* ptr17 = mP2PSessionRequest;
-			if (ptr17 != null)
+			if (mP2PSessionRequest != null)
 			{
-				_ = Module1.DeleteP2PSessionRequestCallback(ptr17, 1u);
+				Module1.DeleteP2PSessionRequestCallback(mP2PSessionRequest, 1u);
 			}
 		}
 
@@ -667,104 +616,87 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe static void OnP2PSessionRequest(P2PSessionRequest_t* iValue)
 		{
-			P2PSessionRequest obj = new P2PSessionRequest(iValue);
-			raise_P2PSessionRequest(obj);
+			raise_P2PSessionRequest(new P2PSessionRequest(iValue));
 		}
 
 		private unsafe static void OnP2PSessionConnectFail(P2PSessionConnectFail_t* iValue)
 		{
-			P2PSessionConnectFail obj = new P2PSessionConnectFail(iValue);
-			raise_P2PSessionConnectFail(obj);
+			raise_P2PSessionConnectFail(new P2PSessionConnectFail(iValue));
 		}
 
 		private unsafe static void OnSocketStatusCallback(SocketStatusCallback_t* iValue)
 		{
-			SocketStatusCallback obj = new SocketStatusCallback(iValue);
-			raise_SocketStatusCallback(obj);
+			raise_SocketStatusCallback(new SocketStatusCallback(iValue));
 		}
 
 		private unsafe static void OnSteamServersConnected(SteamServersConnected_t* iValue)
 		{
-			SteamServersConnected obj = new SteamServersConnected(iValue);
-			raise_SteamServersConnected(obj);
+			raise_SteamServersConnected(new SteamServersConnected(iValue));
 		}
 
 		private unsafe static void OnSteamServerConnectFailure(SteamServerConnectFailure_t* iValue)
 		{
-			SteamServerConnectFailure obj = new SteamServerConnectFailure(iValue);
-			raise_SteamServerConnectFailure(obj);
+			raise_SteamServerConnectFailure(new SteamServerConnectFailure(iValue));
 		}
 
 		private unsafe static void OnSteamServersDisconnected(SteamServersDisconnected_t* iValue)
 		{
-			SteamServersDisconnected obj = new SteamServersDisconnected(iValue);
-			raise_SteamServersDisconnected(obj);
+			raise_SteamServersDisconnected(new SteamServersDisconnected(iValue));
 		}
 
 		private unsafe static void OnClientGameServerDeny(ClientGameServerDeny_t* iValue)
 		{
-			ClientGameServerDeny obj = new ClientGameServerDeny(iValue);
-			raise_ClientGameServerDeny(obj);
+			raise_ClientGameServerDeny(new ClientGameServerDeny(iValue));
 		}
 
 		private unsafe static void OnIPCFailure(IPCFailure_t* iValue)
 		{
-			IPCFailure obj = new IPCFailure(iValue);
-			raise_IPCFailure(obj);
+			raise_IPCFailure(new IPCFailure(iValue));
 		}
 
 		private unsafe static void OnValidateAuthTicketResponse(ValidateAuthTicketResponse_t* iValue)
 		{
-			ValidateAuthTicketResponse obj = new ValidateAuthTicketResponse(iValue);
-			raise_ValidateAuthTicketResponse(obj);
+			raise_ValidateAuthTicketResponse(new ValidateAuthTicketResponse(iValue));
 		}
 
 		private unsafe static void OnGSClientApprove(GSClientApprove_t* iValue)
 		{
-			GSClientApprove obj = new GSClientApprove(iValue);
-			raise_GSClientApprove(obj);
+			raise_GSClientApprove(new GSClientApprove(iValue));
 		}
 
 		private unsafe static void OnGSClientDeny(GSClientDeny_t* iValue)
 		{
-			GSClientDeny obj = new GSClientDeny(iValue);
-			raise_GSClientDeny(obj);
+			raise_GSClientDeny(new GSClientDeny(iValue));
 		}
 
 		private unsafe static void OnGSClientKick(GSClientKick_t* iValue)
 		{
-			GSClientKick obj = new GSClientKick(iValue);
-			raise_GSClientKick(obj);
+			raise_GSClientKick(new GSClientKick(iValue));
 		}
 
 		private unsafe static void OnGSClientAchievementStatus(GSClientAchievementStatus_t* iValue)
 		{
-			GSClientAchievementStatus obj = new GSClientAchievementStatus(iValue);
-			raise_GSClientAchievementStatus(obj);
+			raise_GSClientAchievementStatus(new GSClientAchievementStatus(iValue));
 		}
 
 		private unsafe static void OnGSPolicyResponse(GSPolicyResponse_t* iValue)
 		{
-			GSPolicyResponse obj = new GSPolicyResponse(iValue);
-			raise_GSPolicyResponse(obj);
+			raise_GSPolicyResponse(new GSPolicyResponse(iValue));
 		}
 
 		private unsafe static void OnGSGameplayStats(GSGameplayStats_t* iValue)
 		{
-			GSGameplayStats obj = new GSGameplayStats(iValue);
-			raise_GSGameplayStats(obj);
+			raise_GSGameplayStats(new GSGameplayStats(iValue));
 		}
 
 		private unsafe static void OnGSClientGroupStatus(GSClientGroupStatus_t* iValue)
 		{
-			GSClientGroupStatus obj = new GSClientGroupStatus(iValue);
-			raise_GSClientGroupStatus(obj);
+			raise_GSClientGroupStatus(new GSClientGroupStatus(iValue));
 		}
 
 		private unsafe static void OnGSReputation(GSReputation_t* iValue)
 		{
-			GSReputation obj = new GSReputation(iValue);
-			raise_GSReputation(obj);
+			raise_GSReputation(new GSReputation(iValue));
 		}
 	}
 	/// <summary>
@@ -776,27 +708,23 @@ namespace SteamWrapper
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool AddMasterServer(string pServerAddress)
 		{
-			bool flag = true;
-			return flag;
+			return true;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool RemoveMasterServer(string pServerAddress)
 		{
-			bool flag = true;
-			return flag;
+			return true;
 		}
 
 		public static int GetNumMasterServers()
 		{
-			int num = 0;
-			return num;
+			return 0;
 		}
 
 		public static string GetMasterServerAddress(int iServer)
 		{
-			string result = "";
-			return result;
+			return "";
 		}
 
 		public static void NotifyShutdown()
@@ -826,8 +754,7 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void Func(LobbyMatchList_t* iParam)
 		{
-			LobbyMatchList obj = new LobbyMatchList(iParam);
-			mCallback(obj);
+			mCallback(new LobbyMatchList(iParam));
 			sInstances.Remove(this);
 			// The list is set to null once it empties, so whatever adds the next instance must
 			// recreate it first.
@@ -843,20 +770,18 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void FreeOnFinalize()
 		{
-			LobbyMatchList_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			LobbyMatchList_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
@@ -906,8 +831,7 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void Func(LobbyCreated_t* iParam)
 		{
-			LobbyCreated obj = new LobbyCreated(iParam);
-			mCallback(obj);
+			mCallback(new LobbyCreated(iParam));
 			sInstances.Remove(this);
 			if (sInstances.Count == 0)
 			{
@@ -917,20 +841,18 @@ namespace SteamWrapper
 
 		private unsafe void FreeOnFinalize()
 		{
-			LobbyCreated_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			LobbyCreated_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
@@ -972,8 +894,7 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void Func(LobbyEnter_t* iParam)
 		{
-			LobbyEnter obj = new LobbyEnter(iParam);
-			mCallback(obj);
+			mCallback(new LobbyEnter(iParam));
 			sInstances.Remove(this);
 			if (sInstances.Count == 0)
 			{
@@ -983,20 +904,18 @@ namespace SteamWrapper
 
 		private unsafe void FreeOnFinalize()
 		{
-			LobbyEnter_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
 
 		private unsafe void FreeOnDispose()
 		{
-			LobbyEnter_t.Native* ptr = mNativeCallback;
-			if (ptr != null)
+			if (mNativeCallback != null)
 			{
-				_ = Module1.delete(ptr, 1u);
+				Module1.delete(mNativeCallback, 1u);
 			}
 			mNativeCallback = null;
 		}
@@ -1048,14 +967,12 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void iServerResponded(void* hRequest, int iServer)
 		{
-			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
-			ServerResponded(hRequest2, iServer);
+			ServerResponded(new ServerListRequest(hRequest), iServer);
 		}
 
 		private unsafe void iServerFailedToRespond(void* hRequest, int iServer)
 		{
-			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
-			ServerFailedToRespond(hRequest2, iServer);
+			ServerFailedToRespond(new ServerListRequest(hRequest), iServer);
 		}
 
 		/// <summary>
@@ -1064,8 +981,7 @@ namespace SteamWrapper
 		/// </summary>
 		private unsafe void iRefreshComplete(void* hRequest, EMatchMakingServerResponse response)
 		{
-			ServerListRequest hRequest2 = new ServerListRequest(hRequest);
-			RefreshComplete(hRequest2, (MatchMakingServerResponse)response);
+			RefreshComplete(new ServerListRequest(hRequest), (MatchMakingServerResponse)response);
 		}
 
 		/// <summary>
