@@ -109,8 +109,7 @@ namespace SteamWrapper
         public static event Action<DlcInstalled> DlcInstalled;
 
         /// <summary>
-        /// Raised from RunCallbacks when gamepad text input is closed. Shutdown does not delete a
-        /// native object for this notification.
+        /// Raised from RunCallbacks when gamepad text input is closed.
         /// </summary>
         public static event Action<GamepadTextInputDismissed> GamepadTextInputDismissed;
 
@@ -203,282 +202,232 @@ namespace SteamWrapper
         /// call, this still does not throw NullReferenceException. Every raise_* method below
         /// follows the same pattern.
         /// </summary>
-        private static void raise_P2PSessionRequest(P2PSessionRequest value0)
+        private static void raise_P2PSessionRequest(P2PSessionRequest iValue)
         {
-            Action<P2PSessionRequest> handler = null;
-
-            handler = P2PSessionRequest;
+            Action<P2PSessionRequest> handler = P2PSessionRequest;
             // With no subscribers, the notification is simply dropped; nothing is queued for
             // handlers added later.
-            if ((handler != null))
+            if (handler != null)
             {
                 // Handlers run synchronously inside the native dispatch. A slow handler delays
                 // every other notification delivered in the same RunCallbacks call.
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_P2PSessionConnectFail(P2PSessionConnectFail value0)
+        private static void raise_P2PSessionConnectFail(P2PSessionConnectFail iValue)
         {
-            Action<P2PSessionConnectFail> handler = null;
-
-            handler = P2PSessionConnectFail;
-            if ((handler != null))
+            Action<P2PSessionConnectFail> handler = P2PSessionConnectFail;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_SocketStatusCallback(SocketStatusCallback value0)
+        private static void raise_SocketStatusCallback(SocketStatusCallback iValue)
         {
-            Action<SocketStatusCallback> handler = null;
-
-            handler = SocketStatusCallback;
-            if ((handler != null))
+            Action<SocketStatusCallback> handler = SocketStatusCallback;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_SteamServersConnected(SteamServersConnected value0)
+        private static void raise_SteamServersConnected(SteamServersConnected iValue)
         {
-            Action<SteamServersConnected> handler = null;
-
-            handler = SteamServersConnected;
-            if ((handler != null))
+            Action<SteamServersConnected> handler = SteamServersConnected;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_SteamServerConnectFailure(SteamServerConnectFailure value0)
+        private static void raise_SteamServerConnectFailure(SteamServerConnectFailure iValue)
         {
-            Action<SteamServerConnectFailure> handler = null;
-
-            handler = SteamServerConnectFailure;
-            if ((handler != null))
+            Action<SteamServerConnectFailure> handler = SteamServerConnectFailure;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_SteamServersDisconnected(SteamServersDisconnected value0)
+        private static void raise_SteamServersDisconnected(SteamServersDisconnected iValue)
         {
-            Action<SteamServersDisconnected> handler = null;
-
-            handler = SteamServersDisconnected;
-            if ((handler != null))
+            Action<SteamServersDisconnected> handler = SteamServersDisconnected;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_ClientGameServerDeny(ClientGameServerDeny value0)
+        private static void raise_ClientGameServerDeny(ClientGameServerDeny iValue)
         {
-            Action<ClientGameServerDeny> handler = null;
-
-            handler = ClientGameServerDeny;
-            if ((handler != null))
+            Action<ClientGameServerDeny> handler = ClientGameServerDeny;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_IPCFailure(IPCFailure value0)
+        private static void raise_IPCFailure(IPCFailure iValue)
         {
-            Action<IPCFailure> handler = null;
-
-            handler = IPCFailure;
-            if ((handler != null))
+            Action<IPCFailure> handler = IPCFailure;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse value0)
+        private static void raise_ValidateAuthTicketResponse(ValidateAuthTicketResponse iValue)
         {
-            Action<ValidateAuthTicketResponse> handler = null;
-
-            handler = ValidateAuthTicketResponse;
-            if ((handler != null))
+            Action<ValidateAuthTicketResponse> handler = ValidateAuthTicketResponse;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSClientApprove(GSClientApprove value0)
+        private static void raise_GSClientApprove(GSClientApprove iValue)
         {
-            Action<GSClientApprove> handler = null;
-
-            handler = GSClientApprove;
-            if ((handler != null))
+            Action<GSClientApprove> handler = GSClientApprove;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSClientDeny(GSClientDeny value0)
+        private static void raise_GSClientDeny(GSClientDeny iValue)
         {
-            Action<GSClientDeny> handler = null;
-
-            handler = GSClientDeny;
-            if ((handler != null))
+            Action<GSClientDeny> handler = GSClientDeny;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSClientKick(GSClientKick value0)
+        private static void raise_GSClientKick(GSClientKick iValue)
         {
-            Action<GSClientKick> handler = null;
-
-            handler = GSClientKick;
-            if ((handler != null))
+            Action<GSClientKick> handler = GSClientKick;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSClientAchievementStatus(GSClientAchievementStatus value0)
+        private static void raise_GSClientAchievementStatus(GSClientAchievementStatus iValue)
         {
-            Action<GSClientAchievementStatus> handler = null;
-
-            handler = GSClientAchievementStatus;
-            if ((handler != null))
+            Action<GSClientAchievementStatus> handler = GSClientAchievementStatus;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSPolicyResponse(GSPolicyResponse value0)
+        private static void raise_GSPolicyResponse(GSPolicyResponse iValue)
         {
-            Action<GSPolicyResponse> handler = null;
-
-            handler = GSPolicyResponse;
-            if ((handler != null))
+            Action<GSPolicyResponse> handler = GSPolicyResponse;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSGameplayStats(GSGameplayStats value0)
+        private static void raise_GSGameplayStats(GSGameplayStats iValue)
         {
-            Action<GSGameplayStats> handler = null;
-
-            handler = GSGameplayStats;
-            if ((handler != null))
+            Action<GSGameplayStats> handler = GSGameplayStats;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSClientGroupStatus(GSClientGroupStatus value0)
+        private static void raise_GSClientGroupStatus(GSClientGroupStatus iValue)
         {
-            Action<GSClientGroupStatus> handler = null;
-
-            handler = GSClientGroupStatus;
-            if ((handler != null))
+            Action<GSClientGroupStatus> handler = GSClientGroupStatus;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GSReputation(GSReputation value0)
+        private static void raise_GSReputation(GSReputation iValue)
         {
-            Action<GSReputation> handler = null;
-
-            handler = GSReputation;
-            if ((handler != null))
+            Action<GSReputation> handler = GSReputation;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GameOverlayActivated(GameOverlayActivated value0)
+        private static void raise_GameOverlayActivated(GameOverlayActivated iValue)
         {
-            Action<GameOverlayActivated> handler = null;
-
-            handler = GameOverlayActivated;
-            if ((handler != null))
+            Action<GameOverlayActivated> handler = GameOverlayActivated;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GameServerChangeRequested(GameServerChangeRequested value0)
+        private static void raise_GameServerChangeRequested(GameServerChangeRequested iValue)
         {
-            Action<GameServerChangeRequested> handler = null;
-
-            handler = GameServerChangeRequested;
-            if ((handler != null))
+            Action<GameServerChangeRequested> handler = GameServerChangeRequested;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GameLobbyJoinRequested(GameLobbyJoinRequested value0)
+        private static void raise_GameLobbyJoinRequested(GameLobbyJoinRequested iValue)
         {
-            Action<GameLobbyJoinRequested> handler = null;
-
-            handler = GameLobbyJoinRequested;
-            if ((handler != null))
+            Action<GameLobbyJoinRequested> handler = GameLobbyJoinRequested;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_GamepadTextInputDismissed(GamepadTextInputDismissed value0)
+        private static void raise_GamepadTextInputDismissed(GamepadTextInputDismissed iValue)
         {
-            Action<GamepadTextInputDismissed> handler = null;
-
-            handler = GamepadTextInputDismissed;
-            if ((handler != null))
+            Action<GamepadTextInputDismissed> handler = GamepadTextInputDismissed;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_LobbyDataUpdate(LobbyDataUpdate value0)
+        private static void raise_LobbyDataUpdate(LobbyDataUpdate iValue)
         {
-            Action<LobbyDataUpdate> handler = null;
-
-            handler = LobbyDataUpdate;
-            if ((handler != null))
+            Action<LobbyDataUpdate> handler = LobbyDataUpdate;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_LobbyChatUpdate(LobbyChatUpdate value0)
+        private static void raise_LobbyChatUpdate(LobbyChatUpdate iValue)
         {
-            Action<LobbyChatUpdate> handler = null;
-
-            handler = LobbyChatUpdate;
-            if ((handler != null))
+            Action<LobbyChatUpdate> handler = LobbyChatUpdate;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_LobbyChatMsg(LobbyChatMsg value0)
+        private static void raise_LobbyChatMsg(LobbyChatMsg iValue)
         {
-            Action<LobbyChatMsg> handler = null;
-
-            handler = LobbyChatMsg;
-            if ((handler != null))
+            Action<LobbyChatMsg> handler = LobbyChatMsg;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
-        private static void raise_DlcInstalled(DlcInstalled value0)
+        private static void raise_DlcInstalled(DlcInstalled iValue)
         {
-            Action<DlcInstalled> handler = null;
-
-            handler = DlcInstalled;
-            if ((handler != null))
+            Action<DlcInstalled> handler = DlcInstalled;
+            if (handler != null)
             {
-                handler(value0);
+                handler(iValue);
             }
         }
 
@@ -492,139 +441,71 @@ namespace SteamWrapper
         {
             // The wrapper is constructed here, on the dispatching thread, while the native struct
             // is being delivered.
-            P2PSessionRequest managedRef = new P2PSessionRequest(iValue);
-
-            raise_P2PSessionRequest(managedRef);
-
-            return;
+            raise_P2PSessionRequest(new P2PSessionRequest(iValue));
         }
         private static unsafe void OnP2PSessionConnectFail(P2PSessionConnectFail_t* iValue)
         {
-            P2PSessionConnectFail managedRef = new P2PSessionConnectFail(iValue);
-
-            raise_P2PSessionConnectFail(managedRef);
-
-            return;
+            raise_P2PSessionConnectFail(new P2PSessionConnectFail(iValue));
         }
         private static unsafe void OnSocketStatusCallback(SocketStatusCallback_t* iValue)
         {
-            SocketStatusCallback managedRef = new SocketStatusCallback(iValue);
-
-            raise_SocketStatusCallback(managedRef);
-
-            return;
+            raise_SocketStatusCallback(new SocketStatusCallback(iValue));
         }
         private static unsafe void OnSteamServersConnected(SteamServersConnected_t* iValue)
         {
-            SteamServersConnected managedRef = new SteamServersConnected(iValue);
-
-            raise_SteamServersConnected(managedRef);
-
-            return;
+            raise_SteamServersConnected(new SteamServersConnected(iValue));
         }
         private static unsafe void OnSteamServerConnectFailure(SteamServerConnectFailure_t* iValue)
         {
-            SteamServerConnectFailure managedRef = new SteamServerConnectFailure(iValue);
-
-            raise_SteamServerConnectFailure(managedRef);
-
-            return;
+            raise_SteamServerConnectFailure(new SteamServerConnectFailure(iValue));
         }
         private static unsafe void OnSteamServersDisconnected(SteamServersDisconnected_t* iValue)
         {
-            SteamServersDisconnected managedRef = new SteamServersDisconnected(iValue);
-
-            raise_SteamServersDisconnected(managedRef);
-
-            return;
+            raise_SteamServersDisconnected(new SteamServersDisconnected(iValue));
         }
         private static unsafe void OnClientGameServerDeny(ClientGameServerDeny_t* iValue)
         {
-            ClientGameServerDeny managedRef = new ClientGameServerDeny(iValue);
-
-            raise_ClientGameServerDeny(managedRef);
-
-            return;
+            raise_ClientGameServerDeny(new ClientGameServerDeny(iValue));
         }
         private static unsafe void OnIPCFailure(IPCFailure_t* iValue)
         {
-            IPCFailure managedRef = new IPCFailure(iValue);
-
-            raise_IPCFailure(managedRef);
-
-            return;
+            raise_IPCFailure(new IPCFailure(iValue));
         }
         private static unsafe void OnValidateAuthTicketResponse(ValidateAuthTicketResponse_t* iValue)
         {
-            ValidateAuthTicketResponse managedRef = new ValidateAuthTicketResponse(iValue);
-
-            raise_ValidateAuthTicketResponse(managedRef);
-
-            return;
+            raise_ValidateAuthTicketResponse(new ValidateAuthTicketResponse(iValue));
         }
         private static unsafe void OnGSClientApprove(GSClientApprove_t* iValue)
         {
-            GSClientApprove managedRef = new GSClientApprove(iValue);
-
-            raise_GSClientApprove(managedRef);
-
-            return;
+            raise_GSClientApprove(new GSClientApprove(iValue));
         }
         private static unsafe void OnGSClientDeny(GSClientDeny_t* iValue)
         {
-            GSClientDeny managedRef = new GSClientDeny(iValue);
-
-            raise_GSClientDeny(managedRef);
-
-            return;
+            raise_GSClientDeny(new GSClientDeny(iValue));
         }
         private static unsafe void OnGSClientKick(GSClientKick_t* iValue)
         {
-            GSClientKick managedRef = new GSClientKick(iValue);
-
-            raise_GSClientKick(managedRef);
-
-            return;
+            raise_GSClientKick(new GSClientKick(iValue));
         }
         private static unsafe void OnGSClientAchievementStatus(GSClientAchievementStatus_t* iValue)
         {
-            GSClientAchievementStatus managedRef = new GSClientAchievementStatus(iValue);
-
-            raise_GSClientAchievementStatus(managedRef);
-
-            return;
+            raise_GSClientAchievementStatus(new GSClientAchievementStatus(iValue));
         }
         private static unsafe void OnGSPolicyResponse(GSPolicyResponse_t* iValue)
         {
-            GSPolicyResponse managedRef = new GSPolicyResponse(iValue);
-
-            raise_GSPolicyResponse(managedRef);
-
-            return;
+            raise_GSPolicyResponse(new GSPolicyResponse(iValue));
         }
         private static unsafe void OnGSGameplayStats(GSGameplayStats_t* iValue)
         {
-            GSGameplayStats managedRef = new GSGameplayStats(iValue);
-
-            raise_GSGameplayStats(managedRef);
-
-            return;
+            raise_GSGameplayStats(new GSGameplayStats(iValue));
         }
         private static unsafe void OnGSClientGroupStatus(GSClientGroupStatus_t* iValue)
         {
-            GSClientGroupStatus managedRef = new GSClientGroupStatus(iValue);
-
-            raise_GSClientGroupStatus(managedRef);
-
-            return;
+            raise_GSClientGroupStatus(new GSClientGroupStatus(iValue));
         }
         private static unsafe void OnGSReputation(GSReputation_t* iValue)
         {
-            GSReputation managedRef = new GSReputation(iValue);
-
-            raise_GSReputation(managedRef);
-
-            return;
+            raise_GSReputation(new GSReputation(iValue));
         }
         /// <summary>
         /// The managed object is built, but no event is raised from this method, so subscribers see
@@ -693,29 +574,17 @@ namespace SteamWrapper
         /// </summary>
         private static unsafe void OnGameOverlayActivated(GameOverlayActivated_t* iValue)
         {
-            GameOverlayActivated managedRef = new GameOverlayActivated(iValue);
-
-            raise_GameOverlayActivated(managedRef);
-
-            return;
+            raise_GameOverlayActivated(new GameOverlayActivated(iValue));
         }
 
         private static unsafe void OnGameServerChangeRequested(GameServerChangeRequested_t* iValue)
         {
-            GameServerChangeRequested managedRef = new GameServerChangeRequested(iValue);
-
-            raise_GameServerChangeRequested(managedRef);
-
-            return;
+            raise_GameServerChangeRequested(new GameServerChangeRequested(iValue));
         }
 
         private static unsafe void OnGameLobbyJoinRequested(GameLobbyJoinRequested_t* iValue)
         {
-            GameLobbyJoinRequested managedRef = new GameLobbyJoinRequested(iValue);
-
-            raise_GameLobbyJoinRequested(managedRef);
-
-            return;
+            raise_GameLobbyJoinRequested(new GameLobbyJoinRequested(iValue));
         }
 
         /// <summary>
@@ -724,47 +593,27 @@ namespace SteamWrapper
         /// </summary>
         private static unsafe void OnGamepadTextInputDismissed(GamepadTextInputDismissed_t* iValue)
         {
-            GamepadTextInputDismissed managedRef = new GamepadTextInputDismissed(iValue);
-
-            raise_GamepadTextInputDismissed(managedRef);
-
-            return;
+            raise_GamepadTextInputDismissed(new GamepadTextInputDismissed(iValue));
         }
 
         private static unsafe void OnLobbyDataUpdate(LobbyDataUpdate_t* iValue)
         {
-            LobbyDataUpdate managedRef = new LobbyDataUpdate(iValue);
-
-            raise_LobbyDataUpdate(managedRef);
-
-            return;
+            raise_LobbyDataUpdate(new LobbyDataUpdate(iValue));
         }
 
         private static unsafe void OnLobbyChatUpdate(LobbyChatUpdate_t* iValue)
         {
-            LobbyChatUpdate managedRef = new LobbyChatUpdate(iValue);
-
-            raise_LobbyChatUpdate(managedRef);
-
-            return;
+            raise_LobbyChatUpdate(new LobbyChatUpdate(iValue));
         }
 
         private static unsafe void OnLobbyChatMsg(LobbyChatMsg_t* iValue)
         {
-            LobbyChatMsg managedRef = new LobbyChatMsg(iValue);
-
-            raise_LobbyChatMsg(managedRef);
-
-            return;
+            raise_LobbyChatMsg(new LobbyChatMsg(iValue));
         }
 
         private static unsafe void OnDlcInstalled(DlcInstalled_t* iValue)
         {
-            DlcInstalled managedRef = new DlcInstalled(iValue);
-
-            raise_DlcInstalled(managedRef);
-
-            return;
+            raise_DlcInstalled(new DlcInstalled(iValue));
         }
 
         #endregion Methods
