@@ -86,7 +86,7 @@ namespace SteamWrapper
         /// </summary>
         internal unsafe static GameServerItem GetInstance(gameserveritem_t* iBase)
         {
-            GameServerItem lInstance = null;
+            GameServerItem lInstance;
             if (GlobalFunctions.GetInternalValue((CSteamID*)((byte*)iBase + 364)) == 0)
             {
                 return new GameServerItem(iBase);

@@ -41,9 +41,9 @@ public abstract class SteamMatchmakingRulesResponse : System.IDisposable
 	/// Both branches delete the native object and clear the pointer, so disposal from a finalizer
 	/// path frees it as well and a second Dispose does not delete it again.
 	/// </summary>
-	protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool a1)
+	protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-		if (a1)
+		if (disposing)
 			{
 			Module1.delete(mBase);
 			mBase = null;

@@ -132,29 +132,29 @@ namespace Magicka.Levels
 
                         // Leading score: in team mode each team's total, otherwise the best single
                         // player, e.g. red 4 + 3 = 7 against blue 5 gives 7.
-                        int num = 0;
+                        int leadingScore = 0;
                         if (this.mTeam)
                         {
-                            int x = 0;
-                            int y = 0;
+                            int redScore = 0;
+                            int blueScore = 0;
                             for (int index = 0; index < this.mPlayers.Length; ++index)
                             {
                                 // Any player without the red flag is counted as blue.
                                 if ((players[index].Team & Factions.TEAM_RED) != Factions.NONE)
-                                    x += this.mPlayers[index].Score;
+                                    redScore += this.mPlayers[index].Score;
                                 else
-                                    y += this.mPlayers[index].Score;
+                                    blueScore += this.mPlayers[index].Score;
                             }
-                            num = Math.Max(x, y);
+                            leadingScore = Math.Max(redScore, blueScore);
                         }
                         else
                         {
                             for (int index = 0; index < this.mPlayers.Length; ++index)
-                                num = Math.Max(num, this.mPlayers[index].Score);
+                                leadingScore = Math.Max(leadingScore, this.mPlayers[index].Score);
                         }
                         // A score limit of zero or less means no limit. When the limit is reached,
                         // nobody is respawned.
-                        if (this.mScoreLimit <= 0 | num < this.mScoreLimit)
+                        if (this.mScoreLimit <= 0 | leadingScore < this.mScoreLimit)
                         {
                             for (int index = 0; index < players.Length; ++index)
                             {

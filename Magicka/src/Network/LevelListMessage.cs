@@ -29,7 +29,7 @@ namespace Magicka.Network
         {
             // Wire format is an Int32 count followed by each sum's raw bytes with no per-sum
             // length, so Read assumes every sum is exactly 16 bytes.
-            iWriter.Write((int)this.HashSums.Length);
+            iWriter.Write(this.HashSums.Length);
             for (int i = 0; i < this.HashSums.Length; i++)
             {
                 iWriter.Write(this.HashSums[i]);
@@ -38,7 +38,7 @@ namespace Magicka.Network
 
         public void Read(BinaryReader iReader)
         {
-            int count = (int)iReader.ReadInt32();
+            int count = iReader.ReadInt32();
             if (count < 0)
             {
                 throw new InvalidDataException();
@@ -57,7 +57,7 @@ namespace Magicka.Network
                 byte[] hashSum = new byte[16];
                 for (int j = 0; j < 16; j++)
                 {
-                    hashSum[j] = (byte)iReader.ReadByte();
+                    hashSum[j] = iReader.ReadByte();
                 }
                 hashSums.Add(hashSum);
             }

@@ -37,10 +37,9 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
         private static readonly int LOC_LEVEL = "#menu_vs_13".GetHashCodeCustom();
         private static readonly int LOC_CONTINUE = "#menu_vs_cont".GetHashCodeCustom();
         /// <summary>
-        /// Indexed by the VersusMode value, so its order must match that enum and its length must
-        /// match the modulo 4 used when cycling.
+        /// Indexed by the VersusMode value, so its order must match that enum.
         /// </summary>
-        public static readonly int[] MODE_HASHES = new int[4] { "#menu_vs_05".GetHashCodeCustom(), "#menu_vs_06".GetHashCodeCustom(), "#menu_vs_07".GetHashCodeCustom(), "#menu_vs_08".GetHashCodeCustom() };
+        public static readonly int[] MODE_HASHES = new int[(int)VersusMode.NrOfModes] { LOC_DEATHMATCH, LOC_BRAWL, LOC_TEAM_DEATHMATCH, LOC_TEAM_BRAWL };
         private static SubMenuVersusOptions mSingelton = null;
         private static volatile object mSingeltonLock = new Object();
 
@@ -196,7 +195,7 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
                 case 1:
                     {
                         // Steps forward through the four modes and wraps around, e.g. 3 goes to 0.
-                        VersusMode mode = (VersusMode)(((int)GlobalSettings.Instance.VersusMode + 1) % 4);
+                        VersusMode mode = (VersusMode)(((int)GlobalSettings.Instance.VersusMode + 1) % (int)VersusMode.NrOfModes);
                         GlobalSettings.Instance.VersusMode = mode;
                         mMenuOptions[1].SetText(LanguageManager.Instance.GetString(MODE_HASHES[(int)mode]));
                         break;
@@ -247,9 +246,9 @@ namespace Magicka.GameLogic.GameStates.Menu.Main
             {
                 case 1:
                     {
-                        // Adding 3 modulo 4 steps back one mode without going negative, e.g. 0
+                        // Adding NrOfModes - 1 steps back one mode without going negative, e.g. 0
                         // goes to 3.
-                        VersusMode mode = (VersusMode)(((int)GlobalSettings.Instance.VersusMode + 3) % 4);
+                        VersusMode mode = (VersusMode)(((int)GlobalSettings.Instance.VersusMode + (int)VersusMode.NrOfModes - 1) % (int)VersusMode.NrOfModes);
                         GlobalSettings.Instance.VersusMode = mode;
                         mMenuOptions[1].SetText(LanguageManager.Instance.GetString(MODE_HASHES[(int)mode]));
                         break;
